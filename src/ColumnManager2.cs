@@ -1,0 +1,70 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine.UI;
+using LitJson;
+
+/// <summary>
+/// Creates the five mode-two columns, named 0 to 4. A fresh board is dealt one column at a time,
+/// 0.15 s apart; a saved board is rebuilt all at once.
+/// </summary>
+public class ColumnManager2 : MonoBehaviour
+{
+    public static ColumnManager2 Instance;
+
+    internal Column2[] colArray = new Column2[5];
+
+    private bool CheckInit2;
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    // Use this for initialization
+    void Start()
+    {
+        if (PlayerPrefs.GetInt("InitPanel" + 2.ToString()) != 1)
+        {
+            CheckInit2 = true;
+        }
+        else
+        {
+            for (int i = 0; i < colArray.Length; i++)
+            {
+                GameObject column = new GameObject();
+                colArray[i] = column.AddComponent<Column2>();
+                column.transform.SetParent(transform, false);
+                column.name = i.ToString();
+                colArray[i].CurrentRowNumber = i;
+            }
+        }
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+        if (CheckInit2)
+        {
+            // Cleared first so the five coroutines start only once.
+            CheckInit2 = false;
+            StartCoroutine(freash(0, 0f));
+            StartCoroutine(freash(1, 0.15f));
+            StartCoroutine(freash(2, 0.3f));
+            StartCoroutine(freash(3, 0.45f));
+            StartCoroutine(freash(4, 0.6f));
+        }
+    }
+    /// <summary>
+    /// CurrentRowNumber is set after AddComponent but before the new column's Start places tiles.
+    /// </summary>
+    IEnumerator freash(int col, float delaytime)
+    {
+        yield return new WaitForSeconds(delaytime);
+        GameObject chessObj = new GameObject();
+        colArray[col] = chessObj.AddComponent<Column2>();
+        chessObj.transform.SetParent(transform, false);
+        chessObj.name = col.ToString();
+        colArray[col].CurrentRowNumber = col;
+    }
+}

@@ -108,7 +108,7 @@ public class Column2 : MonoBehaviour
             // Marks the board as dealt so the next start restores it instead.
             PlayerPrefs.SetInt("InitPanel" + 2.ToString(), 1);
 
-            if (PlayerPrefs.GetInt("SaveModel1Pane2") == 0)
+            if (PlayerPrefs.GetInt("SaveModel2Panel") == 0)
             {
                 
                     Saving.SavingPanel1or2(ChessArray, "panel2.json");

@@ -905,8 +905,7 @@ public class CtrlManager3 : MonoBehaviour
                 return i;
             }
         }
-        // A miss returns 0, which callers cannot tell apart from a hit on cell 0.
-        return 0;
+        return -1;
     }
 
     IEnumerator DelayShowWithNoAdd(GameObject obj)

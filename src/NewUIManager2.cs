@@ -189,7 +189,7 @@ public class NewUIManager2 : MonoBehaviour
         ScriptHelper.LoadingSpriteArr(ref TeachArr, ref ChessBG, ref UIArr);
         ScriptHelper.EnterModeLanguage(ModeCH, ModeEN, BestLanguage, ScoreLanguage, ReStartTxt, ReturnStartTxt, ReStartPanelTxt, FreePanelBuyPropTxt,
                 ref str1, Teach1, Teach2, 3, 4, 9, 10,
-                TeachArr, "Sprites/Chinese/jc2_1Ch", "Sprites/Chinese/jc2_2Ch", "Sprites/English/jc2_1En", "Sprites/Englisht/jc2_2En");
+                TeachArr, "Sprites/Chinese/jc2_1Ch", "Sprites/Chinese/jc2_2Ch", "Sprites/English/jc2_1En", "Sprites/English/jc2_2En");
         // Set in Awake so ChangeFontsize here and LimitUIFontsize in Start already use 58.
         GlobalParameter.Instance.fontsize = 58;
         ScriptHelper.ChangeFontsize(ShowScoreTxt);

@@ -144,7 +144,7 @@ public class NewUIManagerOnStart : MonoBehaviour
             // From the second launch on, the mode 1 stats are shown by default, matching the
             // initially highlighted image 0.
             GlobalParameter.Instance.TotalFreashprop = PlayerPrefs.GetInt("TotalFreash");
-            GlobalParameter.Instance.TotalPutProp = PlayerPrefs.GetInt("totalPut");
+            GlobalParameter.Instance.TotalPutProp = PlayerPrefs.GetInt("TotalPut");
             //最高分数
             publicScrpit.ScriptHelper.AssignValueForInt("Model1BestScore", BestScoreTxt);
             publicScrpit.ScriptHelper.LimitUIFontsize(BestScoreTxt, BestScoreTxt.fontSize);

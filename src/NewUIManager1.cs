@@ -522,6 +522,11 @@ public class NewUIManager1 : MonoBehaviour
 
         GlobalParameter.Instance.CheckInitModel1 = false;
 
+        // The new board's save only raises the stored score, so the old game's score is cleared here.
+        GlobalParameter.Instance.Model1Score = 0;
+
+        PlayerPrefs.SetInt("Model1Score", GlobalParameter.Instance.Model1Score);
+
         SceneManager.LoadScene("Model1");
 
     }

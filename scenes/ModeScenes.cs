@@ -1,4 +1,7 @@
+using System;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 public static partial class Scenes
@@ -15,6 +18,38 @@ public static partial class Scenes
         public Image ToolOnToolPanel, ToolOnFreePanel1, ToolOnFreePanel2, CoverUI, Teach1, Teach2;
         public Camera PlusCamera;
         public AudioSource sourceaudio;
+    }
+
+    // The mode screens' buttons and the NewUIManagerN handler each one calls.
+    static readonly string[,] ModeButtons =
+    {
+        { "NewGameBtn", "PressNewGame" }, { "UseReStartBtn", "PressNewGameBtn" },
+        { "CancelUseReStartBtn", "PressNotNewGameBtn" }, { "PutoffBtn", "PressPutoff" },
+        { "RefreashBtn", "PressFreash" }, { "UseToolBtn", "PressToolBtn" },
+        { "CancelUseToolBtn", "PressNotUseToolBtn" }, { "HelpBtn", "PressHelp" },
+        { "CloseHelpBtn", "PressCloseHelp" }, { "ReturnStartBtn", "ReturnStart" },
+        { "Soundbtn", "PressSoundBtn" }, { "BuyPropBtn", "PressFreeBtn" },
+        { "WatchToGetPropBtn", "PressWatchToFreeBtn" }, { "CancelUseFreeBtn", "PressNotUseFreeBtn" },
+    };
+
+    // Hands the shared parts to the mode's screen controller as the scene file would: each of its
+    // public fields takes the part of that name (sourceAudio and sourceaudio alike), and each
+    // button is wired to its handler.
+    static void HandParts(ModeParts p, MonoBehaviour ui)
+    {
+        foreach (FieldInfo part in typeof(ModeParts).GetFields())
+        {
+            FieldInfo field = ui.GetType().GetField(part.Name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+            if (field != null)
+            {
+                field.SetValue(ui, part.GetValue(p));
+            }
+        }
+        for (int i = 0; i < ModeButtons.GetLength(0); i++)
+        {
+            Button button = (Button)typeof(ModeParts).GetField(ModeButtons[i, 0]).GetValue(p);
+            button.onClick.AddListener((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), ui, ModeButtons[i, 1]));
+        }
     }
 
     // boardTop: y of row 0 (ColManagerObject's y). The board's BoxCollider2D on PlayingBg spans
@@ -131,51 +166,7 @@ public static partial class Scenes
         p.PlayingBg.AddComponent<CtrlManager1>();
         NewUIManager1 ui = p.UIManager.AddComponent<NewUIManager1>();
 
-        ui.BestScoreTxt = p.BestScoreTxt;
-        ui.scoreTxt = p.scoreTxt;
-        ui.putoffNumTxt = p.putoffNumTxt;
-        ui.RefreashNumTxt = p.RefreashNumTxt;
-        ui.WatchPropVideoCountTxt = p.WatchPropVideoCountTxt;
-        ui.ShowtoolTxt = p.ShowtoolTxt;
-        ui.ModeCH = p.ModeCH;
-        ui.ModeEN = p.ModeEN;
-        ui.BestLanguage = p.BestLanguage;
-        ui.ScoreLanguage = p.ScoreLanguage;
-        ui.ReStartTxt = p.ReStartTxt;
-        ui.ReturnStartTxt = p.ReturnStartTxt;
-        ui.ReStartPanelTxt = p.ReStartPanelTxt;
-        ui.FreePanelBuyPropTxt = p.FreePanelBuyPropTxt;
-        ui.ReturnStartBtn = p.ReturnStartBtn;
-        ui.NewGameBtn = p.NewGameBtn;
-        ui.PutoffBtn = p.PutoffBtn;
-        ui.RefreashBtn = p.RefreashBtn;
-        ui.Soundbtn = p.Soundbtn;
-        ui.HelpBtn = p.HelpBtn;
-        ui.CloseHelpBtn = p.CloseHelpBtn;
-        ui.UseReStartBtn = p.UseReStartBtn;
-        ui.CancelUseReStartBtn = p.CancelUseReStartBtn;
-        ui.UseToolBtn = p.UseToolBtn;
-        ui.CancelUseToolBtn = p.CancelUseToolBtn;
-        ui.BuyPropBtn = p.BuyPropBtn;
-        ui.WatchToGetPropBtn = p.WatchToGetPropBtn;
-        ui.CancelUseFreeBtn = p.CancelUseFreeBtn;
-        ui.ToolOnToolPanel = p.ToolOnToolPanel;
-        ui.ToolOnFreePanel1 = p.ToolOnFreePanel1;
-        ui.ToolOnFreePanel2 = p.ToolOnFreePanel2;
-        ui.CoverUI = p.CoverUI;
-        ui.Teach1 = p.Teach1;
-        ui.Teach2 = p.Teach2;
-        ui.TeachImgController = p.TeachImgController;
-        ui.ColManagerObject = p.ColManagerObject;
-        ui.PlayingBg = p.PlayingBg;
-        ui.GameRoot = p.GameRoot;
-        ui.ReStartPanel = p.ReStartPanel;
-        ui.ToolPanel = p.ToolPanel;
-        ui.FreePanel = p.FreePanel;
-        ui.PlusCamera = p.PlusCamera;
-        ui.btnManager = p.btnManager;
-        ui.iap = p.iap;
-        ui.sourceAudio = p.sourceaudio;
+        HandParts(p, ui);
         ui.showScoreTxt = ScorePrefab("showScoreTxt");
 
         // Health: five images, full (green) on a fresh board.
@@ -198,21 +189,6 @@ public static partial class Scenes
         ui.WatchPanel = Obj("WatchPanel", p.Canvas, false);
         ui.WatchVideoCountTxt = Txt("WatchVideoCountTxt", ui.WatchPanel, "5");
         ui.WatchToReviveBtn = Btn("WatchToReviveBtn", ui.WatchPanel, ui.PressWatchToReviveBtn);
-
-        p.NewGameBtn.onClick.AddListener(ui.PressNewGame);
-        p.UseReStartBtn.onClick.AddListener(ui.PressNewGameBtn);
-        p.CancelUseReStartBtn.onClick.AddListener(ui.PressNotNewGameBtn);
-        p.PutoffBtn.onClick.AddListener(ui.PressPutoff);
-        p.RefreashBtn.onClick.AddListener(ui.PressFreash);
-        p.UseToolBtn.onClick.AddListener(ui.PressToolBtn);
-        p.CancelUseToolBtn.onClick.AddListener(ui.PressNotUseToolBtn);
-        p.HelpBtn.onClick.AddListener(ui.PressHelp);
-        p.CloseHelpBtn.onClick.AddListener(ui.PressCloseHelp);
-        p.ReturnStartBtn.onClick.AddListener(ui.ReturnStart);
-        p.Soundbtn.onClick.AddListener(ui.PressSoundBtn);
-        p.BuyPropBtn.onClick.AddListener(ui.PressFreeBtn);
-        p.WatchToGetPropBtn.onClick.AddListener(ui.PressWatchToFreeBtn);
-        p.CancelUseFreeBtn.onClick.AddListener(ui.PressNotUseFreeBtn);
     }
 
     // Match Two: drag a tile onto an equal neighbour to double it; the next tile is previewed.
@@ -228,72 +204,13 @@ public static partial class Scenes
         p.PlayingBg.AddComponent<CtrlManager2>();
         NewUIManager2 ui = p.UIManager.AddComponent<NewUIManager2>();
 
-        ui.BestScoreTxt = p.BestScoreTxt;
-        ui.scoreTxt = p.scoreTxt;
-        ui.putoffNumTxt = p.putoffNumTxt;
-        ui.RefreashNumTxt = p.RefreashNumTxt;
-        ui.WatchPropVideoCountTxt = p.WatchPropVideoCountTxt;
-        ui.ShowtoolTxt = p.ShowtoolTxt;
-        ui.ModeCH = p.ModeCH;
-        ui.ModeEN = p.ModeEN;
-        ui.BestLanguage = p.BestLanguage;
-        ui.ScoreLanguage = p.ScoreLanguage;
-        ui.ReStartTxt = p.ReStartTxt;
-        ui.ReturnStartTxt = p.ReturnStartTxt;
-        ui.ReStartPanelTxt = p.ReStartPanelTxt;
-        ui.FreePanelBuyPropTxt = p.FreePanelBuyPropTxt;
-        ui.ReturnStartBtn = p.ReturnStartBtn;
-        ui.NewGameBtn = p.NewGameBtn;
-        ui.PutoffBtn = p.PutoffBtn;
-        ui.RefreashBtn = p.RefreashBtn;
-        ui.Soundbtn = p.Soundbtn;
-        ui.HelpBtn = p.HelpBtn;
-        ui.CloseHelpBtn = p.CloseHelpBtn;
-        ui.UseReStartBtn = p.UseReStartBtn;
-        ui.CancelUseReStartBtn = p.CancelUseReStartBtn;
-        ui.UseToolBtn = p.UseToolBtn;
-        ui.CancelUseToolBtn = p.CancelUseToolBtn;
-        ui.BuyPropBtn = p.BuyPropBtn;
-        ui.WatchToGetPropBtn = p.WatchToGetPropBtn;
-        ui.CancelUseFreeBtn = p.CancelUseFreeBtn;
-        ui.ToolOnToolPanel = p.ToolOnToolPanel;
-        ui.ToolOnFreePanel1 = p.ToolOnFreePanel1;
-        ui.ToolOnFreePanel2 = p.ToolOnFreePanel2;
-        ui.CoverUI = p.CoverUI;
-        ui.Teach1 = p.Teach1;
-        ui.Teach2 = p.Teach2;
-        ui.TeachImgController = p.TeachImgController;
-        ui.ColManagerObject = p.ColManagerObject;
-        ui.PlayingBg = p.PlayingBg;
-        ui.GameRoot = p.GameRoot;
-        ui.ReStartPanel = p.ReStartPanel;
-        ui.ToolPanel = p.ToolPanel;
-        ui.FreePanel = p.FreePanel;
-        ui.PlusCamera = p.PlusCamera;
-        ui.btnManager = p.btnManager;
-        ui.iap = p.iap;
-        ui.sourceaudio = p.sourceaudio;
+        HandParts(p, ui);
         ui.ShowScoreTxt = ScorePrefab("ShowScoreTxt");
 
         ui.NextLanguage = Txt("NextLanguage", p.Canvas);
         ui.NextNumImg = NextNumImg(p.Canvas, out ui.NextNumTxt);
         ui.controller1 = new RuntimeAnimatorController();
         ui.ScoreEffect = PraiseEffect("ScoreEffect", p.Canvas, ui.controller1);
-
-        p.NewGameBtn.onClick.AddListener(ui.PressNewGame);
-        p.UseReStartBtn.onClick.AddListener(ui.PressNewGameBtn);
-        p.CancelUseReStartBtn.onClick.AddListener(ui.PressNotNewGameBtn);
-        p.PutoffBtn.onClick.AddListener(ui.PressPutoff);
-        p.RefreashBtn.onClick.AddListener(ui.PressFreash);
-        p.UseToolBtn.onClick.AddListener(ui.PressToolBtn);
-        p.CancelUseToolBtn.onClick.AddListener(ui.PressNotUseToolBtn);
-        p.HelpBtn.onClick.AddListener(ui.PressHelp);
-        p.CloseHelpBtn.onClick.AddListener(ui.PressCloseHelp);
-        p.ReturnStartBtn.onClick.AddListener(ui.ReturnStart);
-        p.Soundbtn.onClick.AddListener(ui.PressSoundBtn);
-        p.BuyPropBtn.onClick.AddListener(ui.PressFreeBtn);
-        p.WatchToGetPropBtn.onClick.AddListener(ui.PressWatchToFreeBtn);
-        p.CancelUseFreeBtn.onClick.AddListener(ui.PressNotUseFreeBtn);
     }
 
     // Add Three: swipe the board; 1 and 2 make 3, equal tiles from 3 up merge.
@@ -311,51 +228,8 @@ public static partial class Scenes
         p.TeachImgController.name = "TeachController";
         NewUIManager3 ui = p.UIManager.AddComponent<NewUIManager3>();
 
-        ui.BestScoreTxt = p.BestScoreTxt;
-        ui.scoreTxt = p.scoreTxt;
-        ui.putoffNumTxt = p.putoffNumTxt;
-        ui.RefreashNumTxt = p.RefreashNumTxt;
-        ui.WatchPropVideoCountTxt = p.WatchPropVideoCountTxt;
-        ui.ShowtoolTxt = p.ShowtoolTxt;
-        ui.ModeCH = p.ModeCH;
-        ui.ModeEN = p.ModeEN;
-        ui.BestLanguage = p.BestLanguage;
-        ui.ScoreLanguage = p.ScoreLanguage;
-        ui.ReStartTxt = p.ReStartTxt;
-        ui.ReturnStartTxt = p.ReturnStartTxt;
-        ui.ReStartPanelTxt = p.ReStartPanelTxt;
-        ui.FreePanelBuyPropTxt = p.FreePanelBuyPropTxt;
-        ui.ReturnStartBtn = p.ReturnStartBtn;
-        ui.NewGameBtn = p.NewGameBtn;
-        ui.PutoffBtn = p.PutoffBtn;
-        ui.RefreashBtn = p.RefreashBtn;
-        ui.Soundbtn = p.Soundbtn;
-        ui.HelpBtn = p.HelpBtn;
-        ui.CloseHelpBtn = p.CloseHelpBtn;
-        ui.UseReStartBtn = p.UseReStartBtn;
-        ui.CancelUseReStartBtn = p.CancelUseReStartBtn;
-        ui.UseToolBtn = p.UseToolBtn;
-        ui.CancelUseToolBtn = p.CancelUseToolBtn;
-        ui.BuyPropBtn = p.BuyPropBtn;
-        ui.WatchToGetPropBtn = p.WatchToGetPropBtn;
-        ui.CancelUseFreeBtn = p.CancelUseFreeBtn;
-        ui.ToolOnToolPanel = p.ToolOnToolPanel;
-        ui.ToolOnFreePanel1 = p.ToolOnFreePanel1;
-        ui.ToolOnFreePanel2 = p.ToolOnFreePanel2;
-        ui.CoverUI = p.CoverUI;
-        ui.Teach1 = p.Teach1;
-        ui.Teach2 = p.Teach2;
+        HandParts(p, ui);
         ui.TeachController = p.TeachImgController;
-        ui.ColManagerObject = p.ColManagerObject;
-        ui.PlayingBg = p.PlayingBg;
-        ui.GameRoot = p.GameRoot;
-        ui.ReStartPanel = p.ReStartPanel;
-        ui.ToolPanel = p.ToolPanel;
-        ui.FreePanel = p.FreePanel;
-        ui.PlusCamera = p.PlusCamera;
-        ui.btnManager = p.btnManager;
-        ui.iap = p.iap;
-        ui.sourceaudio = p.sourceaudio;
         ui.ShowScoreTxt = ScorePrefab("ShowScoreTxt");
 
         ui.NextLanguage = Txt("NextLanguage", p.Canvas);
@@ -363,20 +237,5 @@ public static partial class Scenes
         ui.NextNumTxt.gameObject.AddComponent<Outline>();
         ui.controller = new RuntimeAnimatorController();
         ui.AddEffect = PraiseEffect("AddEffect", p.Canvas, ui.controller);
-
-        p.NewGameBtn.onClick.AddListener(ui.PressNewGame);
-        p.UseReStartBtn.onClick.AddListener(ui.PressNewGameBtn);
-        p.CancelUseReStartBtn.onClick.AddListener(ui.PressNotNewGameBtn);
-        p.PutoffBtn.onClick.AddListener(ui.PressPutoff);
-        p.RefreashBtn.onClick.AddListener(ui.PressFreash);
-        p.UseToolBtn.onClick.AddListener(ui.PressToolBtn);
-        p.CancelUseToolBtn.onClick.AddListener(ui.PressNotUseToolBtn);
-        p.HelpBtn.onClick.AddListener(ui.PressHelp);
-        p.CloseHelpBtn.onClick.AddListener(ui.PressCloseHelp);
-        p.ReturnStartBtn.onClick.AddListener(ui.ReturnStart);
-        p.Soundbtn.onClick.AddListener(ui.PressSoundBtn);
-        p.BuyPropBtn.onClick.AddListener(ui.PressFreeBtn);
-        p.WatchToGetPropBtn.onClick.AddListener(ui.PressWatchToFreeBtn);
-        p.CancelUseFreeBtn.onClick.AddListener(ui.PressNotUseFreeBtn);
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for plugin namespaces that the game's files import but use nothing from (Facebook,
-// Google Mobile Ads, Unity Ads, DOTween, SimpleJSON and two of the game's own removed helpers):
+// Google Mobile Ads, Unity Ads, DOTween, SimpleJSON and two of the game's own namespaces that no file declares):
 // a plain stand-in written from the game's `using` lines. A namespace exists for `using` only
 // when it declares a type, so each holds one internal marker type and nothing else.
 namespace Facebook.Unity

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): the player's part that runs the game — the frame
 // loop, messages found by name, coroutines, Invoke, Destroy, Instantiate, scene loads and the
-// pointer — written from the game's calls. Host is the stand-in's own API (see the team
-// contract): the player program and the tests drive the game through it.
+// pointer — written from the game's calls. Host is the stand-in's own API:
+// the player program and the tests drive the game through it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -49,7 +49,7 @@ namespace UnityEngine
         private const float Step = 1f / 60f;
         private const float Slack = 0.0001f; // float rounding allowance on due times
 
-        // ---- the API of the contract ----
+        // ---- Host's own API ----
 
         /// <summary>
         /// One frame of 1/60 s of game time: pending scene load; Start; OnMouseDrag while the

@@ -536,20 +536,20 @@ public class CtrlManager3 : MonoBehaviour
         }
         transform.GetComponent<BoxCollider2D>().enabled = false;
         // Equal positions mean the first tile already sits in the target slot. Only the second
-        // tile flies in, and the sum is written when that 0.15 s flight finishes.
+        // tile flies in; the sum is written at once, and the target shows when that 0.15 s flight finishes.
         if (startobj1.transform.position == targetobj.transform.position)
         {
             GameObject clonestart2 = Instantiate(startobj2, startobj2.transform.position, Quaternion.identity);
             CloneChess(startobj2, clonestart2);
             ClearChess(startobj2);
             targetobj.SetActive(false);
+            targetobj.GetComponentInChildren<GUIText>().text = (chess1value + chess2value).ToString();
+            ScriptHelper.ChangeFontsize(targetobj);
+            int deltaFontsize = targetobj.GetComponentInChildren<GUIText>().fontSize;
+            ScriptHelper.LimitGUIFontsize(targetobj, deltaFontsize);
+            ChangeBGColor(targetobj);
             LeanTween.move(clonestart2, targetobj.transform.position, 0.15f).setOnComplete(() =>
             {
-                targetobj.GetComponentInChildren<GUIText>().text = (chess1value + chess2value).ToString();
-                ScriptHelper.ChangeFontsize(targetobj);
-                int deltaFontsize = targetobj.GetComponentInChildren<GUIText>().fontSize;
-                ScriptHelper.LimitGUIFontsize(targetobj, deltaFontsize);
-                ChangeBGColor(targetobj);
                 targetobj.SetActive(true);
                 Destroy(clonestart2);
                 // Pops to 1.7 and settles at 1.5, the resting scale that the empty-cell reset in
@@ -597,7 +597,7 @@ public class CtrlManager3 : MonoBehaviour
             StartCoroutine(DelayShowWithAdd(targetobj));
         }
 
-        // Reads the target's displayed value at this moment. From 6 up, that value is added to the
+        // Reads the target's value, the sum written above. From 6 up, that value is added to the
         // score and a floating copy pops up. The 1+2 combine never reaches 6, so it never scores
         // here.
         if (int.Parse(targetobj.GetComponentInChildren<GUIText>().text) >= 6)

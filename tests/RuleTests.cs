@@ -45,8 +45,8 @@ public class RuleTests
         {
             Empty(i);
         }
-        // Columns from the top: 1 1 2 | _ 2 _ 2 | 3 3 | _ 6 _ 6 | 3 3 6.
-        int[][] columns = { new[] { 1, 1, 2 }, new[] { 0, 2, 0, 2 }, new[] { 3, 3 }, new[] { 0, 6, 0, 6 }, new[] { 3, 3, 6 } };
+        // Columns from the top: 1 1 2 | _ 2 _ 2 | 3 3 | _ 6 _ 6 | 6 6 12.
+        int[][] columns = { new[] { 1, 1, 2 }, new[] { 0, 2, 0, 2 }, new[] { 3, 3 }, new[] { 0, 6, 0, 6 }, new[] { 6, 6, 12 } };
         for (int c = 0; c < 5; c++)
         {
             for (int r = 0; r < columns[c].Length; r++)
@@ -59,9 +59,15 @@ public class RuleTests
         }
         TestGame.Do("swipe up");
         string[] board = TestGame.Board();
-        Assert.Equal(new[] { "1", "3", "2", "2", "6", "12", "6", "6" }, new[] { 0, 1, 5, 6, 10, 15, 20, 21 }.Select(i => board[i]));
+        Assert.Equal(new[] { "1", "3", "2", "2", "6", "12", "12", "12" }, new[] { 0, 1, 5, 6, 10, 15, 20, 21 }.Select(i => board[i]));
         // Eight tiles and the new one.
         Assert.Equal(9, board.Count(t => t != ""));
+        // Issue 10: a merge onto a tile already in place (3 3, 6 6) scores its sum like one where
+        // both fly (_ 6 _ 6), and the board is saved with the sums.
+        Assert.Equal("30", TestGame.Text("scoreTxt"));
+        TestGame.Relaunch();
+        TestGame.Do("click Play");
+        Assert.Equal(board, TestGame.Board());
 
         // Issue 6: in discard mode a press on no tile discards nothing (cell 0 was taken for a
         // miss). Every point of this scene's board collider lies within a tile's reach, so the

@@ -536,7 +536,7 @@ public class CtrlManager3 : MonoBehaviour
         }
         transform.GetComponent<BoxCollider2D>().enabled = false;
         // Equal positions mean the first tile already sits in the target slot. Only the second
-        // tile flies in; the sum is written at once, and the target shows when that 0.15 s flight finishes.
+        // tile flies in; the sum is written at once, and shown when that 0.15 s flight finishes.
         if (startobj1.transform.position == targetobj.transform.position)
         {
             GameObject clonestart2 = Instantiate(startobj2, startobj2.transform.position, Quaternion.identity);

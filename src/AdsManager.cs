@@ -146,8 +146,8 @@ public class AdsManager {
             int CNBannerType = 3;
             int[] val_seg = new int[CNBannerType];
             int val_add = 0;
-            // Turns the first three weights into running totals, then picks the first total the
-            // roll does not exceed. Weights 0, 0, 25 give totals 0, 0, 25 and a roll of 0..24.
+            // Turns the first three weights into running totals, then picks the first total above
+            // the roll. Weights 0, 0, 25 give totals 0, 0, 25 and a roll of 0..24.
             for (int i = 0; i < CNBannerType; i++)
             {
                 val_add += banner_dist_cn[i];
@@ -157,7 +157,7 @@ public class AdsManager {
             Debug.LogFormat("banner rand ad = {0} val_add = {1}", rand_val, val_add);
             for (int i = 0; i < CNBannerType; i++)
             {
-                if (rand_val <= val_seg[i])
+                if (rand_val < val_seg[i])
                 {
                     Debug.LogFormat("banner gen ad type = {0}", (AdBannerType)i);
                     return (AdBannerType)i;
@@ -222,7 +222,7 @@ public class AdsManager {
             Debug.LogFormat("inter rand ad = {0} val_add = {1}", rand_val, val_add);
             for (int i = 0; i < arr_c; i++)
             {
-                if (rand_val <= val_seg[i] && dist_arr[i]<CNInterType)
+                if (rand_val < val_seg[i] && dist_arr[i]<CNInterType)
                 {
                     Debug.LogFormat("inter gen ad type = {0}", (AdInterType)dist_arr[i]);
                     return (AdInterType)dist_arr[i];
@@ -264,7 +264,7 @@ public class AdsManager {
             Debug.LogFormat("inter rand ad = {0} val_add = {1}", rand_val, val_add);
             for (int i = 0; i < arr_c; i++)
             {
-                if (rand_val <= val_seg[i] && dist_arr[i] < EnInterType)
+                if (rand_val < val_seg[i] && dist_arr[i] < EnInterType)
                 {
                     Debug.LogFormat("inter gen ad type = {0}", (AdInterType)dist_arr[i]);
                     return (AdInterType)dist_arr[i];

@@ -87,8 +87,11 @@ public class ChartboostSetup : MonoBehaviour {
 		Debug.Log ("chartboost:didCloseRewardedVideo: "+location);	
 		// Re-caches right after close so the next rewarded video can be ready.
 		Chartboost.cacheRewardedVideo (CBLocation.HomeScreen);
-		// The reward callback is driven by the close event, not by the complete event.
-		VideoAD.instance.RewardedVideoCallback();
+		// The reward is paid on close, and only when the video completed before it.
+		if (chartComplete) {
+			chartComplete = false;
+			VideoAD.instance.RewardedVideoCallback();
+		}
 	}
 
 	void didClickRewardedVideo(CBLocation location){

@@ -87,7 +87,7 @@ public class Column1 : MonoBehaviour
 
     /// <summary>
     /// Breaks up three equal tiles in a line or an L. ChessArray is read as five-wide rows, so i±1
-    /// is a horizontal neighbour and i±5 a vertical one. The middle tile of each match loses one,
+    /// is a horizontal neighbour within the same five and i±5 a vertical one. The middle tile of each match loses one,
     /// or becomes 2 if it was 1: 3,3,3 turns into 3,2,3. Nothing happens until all 25 tiles exist.
     /// </summary>
     void ScanPanel()
@@ -97,7 +97,7 @@ public class Column1 : MonoBehaviour
             // Triples i-1, i, i+1; the bounds keep both neighbours inside 0..24.
             for (int i = 1; i < ChessArray.Length - 1; i++)
             {
-                if (ChessArray[i - 1].GetComponentInChildren<GUIText>().text == ChessArray[i].GetComponentInChildren<GUIText>().text && ChessArray[i].GetComponentInChildren<GUIText>().text == ChessArray[i + 1].GetComponentInChildren<GUIText>().text)
+                if (i % 5 != 0 && i % 5 != 4 && ChessArray[i - 1].GetComponentInChildren<GUIText>().text == ChessArray[i].GetComponentInChildren<GUIText>().text && ChessArray[i].GetComponentInChildren<GUIText>().text == ChessArray[i + 1].GetComponentInChildren<GUIText>().text)
                 {
                     // int.Parse throws if a tile's text is not a number.
                     int number = int.Parse(ChessArray[i].GetComponentInChildren<GUIText>().text);
@@ -140,7 +140,7 @@ public class Column1 : MonoBehaviour
             // Corner made with the i-1 and i-5 neighbours; i starts at 6 so i-5 is at least 1.
             for (int i = 6; i < ChessArray.Length; i++)
             {
-                if (ChessArray[i - 1].GetComponentInChildren<GUIText>().text == ChessArray[i].GetComponentInChildren<GUIText>().text && ChessArray[i].GetComponentInChildren<GUIText>().text == ChessArray[i - 5].GetComponentInChildren<GUIText>().text)
+                if (i % 5 != 0 && ChessArray[i - 1].GetComponentInChildren<GUIText>().text == ChessArray[i].GetComponentInChildren<GUIText>().text && ChessArray[i].GetComponentInChildren<GUIText>().text == ChessArray[i - 5].GetComponentInChildren<GUIText>().text)
                 {
                     int number = int.Parse(ChessArray[i].GetComponentInChildren<GUIText>().text);
 
@@ -161,7 +161,7 @@ public class Column1 : MonoBehaviour
             // Corner made with i-1 and i+5; i stops at 19 so i+5 reaches at most 24.
             for (int i = 1; i < ChessArray.Length - 5; i++)
             {
-                if (ChessArray[i - 1].GetComponentInChildren<GUIText>().text == ChessArray[i].GetComponentInChildren<GUIText>().text && ChessArray[i].GetComponentInChildren<GUIText>().text == ChessArray[i + 5].GetComponentInChildren<GUIText>().text)
+                if (i % 5 != 0 && ChessArray[i - 1].GetComponentInChildren<GUIText>().text == ChessArray[i].GetComponentInChildren<GUIText>().text && ChessArray[i].GetComponentInChildren<GUIText>().text == ChessArray[i + 5].GetComponentInChildren<GUIText>().text)
                 {
                     int number = int.Parse(ChessArray[i].GetComponentInChildren<GUIText>().text);
 
@@ -182,7 +182,7 @@ public class Column1 : MonoBehaviour
             // Corner made with i-5 and i+1.
             for (int i = 5; i < ChessArray.Length - 1; i++)
             {
-                if (ChessArray[i - 5].GetComponentInChildren<GUIText>().text == ChessArray[i].GetComponentInChildren<GUIText>().text && ChessArray[i].GetComponentInChildren<GUIText>().text == ChessArray[i + 1].GetComponentInChildren<GUIText>().text)
+                if (i % 5 != 4 && ChessArray[i - 5].GetComponentInChildren<GUIText>().text == ChessArray[i].GetComponentInChildren<GUIText>().text && ChessArray[i].GetComponentInChildren<GUIText>().text == ChessArray[i + 1].GetComponentInChildren<GUIText>().text)
                 {
                     int number = int.Parse(ChessArray[i].GetComponentInChildren<GUIText>().text);
 
@@ -203,7 +203,7 @@ public class Column1 : MonoBehaviour
             // Corner made with i+1 and i+5; i stops at 18, so i+5 reaches at most 23.
             for (int i = 0; i < ChessArray.Length - 6; i++)
             {
-                if (ChessArray[i + 1].GetComponentInChildren<GUIText>().text == ChessArray[i].GetComponentInChildren<GUIText>().text && ChessArray[i].GetComponentInChildren<GUIText>().text == ChessArray[i + 5].GetComponentInChildren<GUIText>().text)
+                if (i % 5 != 4 && ChessArray[i + 1].GetComponentInChildren<GUIText>().text == ChessArray[i].GetComponentInChildren<GUIText>().text && ChessArray[i].GetComponentInChildren<GUIText>().text == ChessArray[i + 5].GetComponentInChildren<GUIText>().text)
                 {
                     int number = int.Parse(ChessArray[i].GetComponentInChildren<GUIText>().text);
 

@@ -143,10 +143,10 @@ public class CtrlManager2 : MonoBehaviour
                     {
                         Column2.Instance.ChessArray[i].transform.GetChild(1).gameObject.SetActive(true);
                         ParticleSystem.MainModule itemMain = Column2.Instance.ChessArray[i].transform.GetChild(1).GetComponent<ParticleSystem>().main;
-                        itemMain.startColor = new Color(222f / 225f, 185f / 225f, 75f / 225f, 0.3f);
+                        itemMain.startColor = new Color(222f / 255f, 185f / 255f, 75f / 255f, 0.3f);
                         Column2.Instance.ChessArray[j].transform.GetChild(1).gameObject.SetActive(true);
                         ParticleSystem.MainModule neighborMain = Column2.Instance.ChessArray[j].transform.GetChild(1).GetComponent<ParticleSystem>().main;
-                        neighborMain.startColor = new Color(222f / 225f, 185f / 225f, 75f / 225f, 0.3f);
+                        neighborMain.startColor = new Color(222f / 255f, 185f / 255f, 75f / 255f, 0.3f);
                         checkfind = true;
                         break;
                     }
@@ -1117,7 +1117,7 @@ public class CtrlManager2 : MonoBehaviour
                 m_putoffChess = GameManager2.Instance.Prefab;
                 GameObject PutoffClone = Instantiate(m_putoffChess, Column2.Instance.ChessArray[m_PutoffChessindex].transform.position, Quaternion.identity);
                 PutoffClone.GetComponentInChildren<GUIText>().text = Column2.Instance.ChessArray[m_PutoffChessindex].GetComponentInChildren<GUIText>().text;
-                PutoffClone.GetComponent<SpriteRenderer>().sprite = ResourcesManager.GetImageByFileName(ChessBG, int.Parse(PutoffClone.GetComponentInChildren<GUIText>().text));
+                ChangeBgColor(PutoffClone);
                 PutoffClone.GetComponentInChildren<GUIText>().fontSize = Column2.Instance.ChessArray[m_PutoffChessindex].GetComponentInChildren<GUIText>().fontSize;
                 // The hidden original is the hole that cutcallback later refills.
                 Column2.Instance.ChessArray[m_PutoffChessindex].SetActive(false);

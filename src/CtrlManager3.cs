@@ -95,14 +95,14 @@ public class CtrlManager3 : MonoBehaviour
         }
 
         // IsChange is raised by any slide or merge. The new tile spawns only then, so a swipe that
-        // moves nothing adds no tile.
+        // moves nothing adds no tile. The board takes input again once no cell is hidden by a move
+        // or spawn, unless a game over, shuffle or discard holds CanPress3.
         if (IsChange)
         {
             ChangeMap();
-            transform.GetComponent<BoxCollider2D>().enabled = true;
             IsChange = false;
         }
-        else
+        else if (GlobalParameter.Instance.CanPress3 && Array.TrueForAll(Column3.Instance.ChessArray, chess => chess.activeSelf))
         {
             transform.GetComponent<BoxCollider2D>().enabled = true;
         }
@@ -757,7 +757,7 @@ public class CtrlManager3 : MonoBehaviour
                 item.GetComponent<SpriteRenderer>().sprite = ResourcesManager.GetImageByFileName(ChessBG, 2);
                 item.GetComponentInChildren<GUIText>().color = new Color(1, 1, 1, 1);
                 break;
-            case "112582912":
+            case "12582912":
                 item.GetComponent<SpriteRenderer>().sprite = ResourcesManager.GetImageByFileName(ChessBG, 3);
                 item.GetComponentInChildren<GUIText>().color = new Color(1, 1, 1, 1);
                 break;

@@ -346,7 +346,7 @@ public class NewUIManager3 : MonoBehaviour {
 	}
 
 	public void PressPutoff() { 
-		ScriptHelper.PressToolBtn (GlobalParameter.Instance.CanPress1,"TotalPut",ToolPanel,ToolOnToolPanel,"Sprites/icon/daoju","Sprites/icon/jiandao",UIArr,10,PlayingBg,
+		ScriptHelper.PressToolBtn (GlobalParameter.Instance.CanPress3,"TotalPut",ToolPanel,ToolOnToolPanel,"Sprites/icon/daoju","Sprites/icon/jiandao",UIArr,10,PlayingBg,
 			GameRoot,ShowtoolTxt,ref str1,str3,sourceaudio,"Audio/putoff",
 			FreePanel,ToolOnFreePanel1,ToolOnFreePanel2,ref checkbuy,3);
 	}

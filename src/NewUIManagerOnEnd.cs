@@ -203,7 +203,7 @@ public class NewUIManagerOnEnd : MonoBehaviour
             }
             if (HisBestScoreTxt.text == (0).ToString())
             {
-                GlobalParameter.Instance.Model3Score = 0;
+                GlobalParameter.Instance.Model3BestScore = 0;
             }
             else
             {

@@ -60,6 +60,7 @@ public class Saving
 	public static void LoadPanel3(string name,GameObject[] chessarray,Sprite[] chessbg)
 	{
 		byte[] loadJsonByteData = Load(name);
+		if(loadJsonByteData == null) return;
 		string loadfromjson = Encoding.UTF8.GetString(loadJsonByteData);
 		ChessSave[] loadfromjsonArray = JsonHelper.FromJson<ChessSave>(loadfromjson);
 				
@@ -101,6 +102,7 @@ public class Saving
 	public static void LoadingPanel1or2(string name,GameObject[] chessarray,Sprite[] chessbg)
 	{
 		byte[] loadJsonByteData = Load(name);
+		if(loadJsonByteData == null) return;
 		string loadfromjson = Encoding.UTF8.GetString(loadJsonByteData);
 		ChessSave[] loadfromjsonArray = JsonHelper.FromJson<ChessSave>(loadfromjson);
 		for(int i=0;i<chessarray.Length;i++)

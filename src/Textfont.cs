@@ -11,11 +11,11 @@ public class Textfont : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
     {
-        // Shrinks by 5 each frame until the size equals 1. For example, a start of 81 reaches 1
-        // after 16 frames.
-        if (x!=1)
+        // Shrinks by 5 each frame down to 1. For example, a start of 81 reaches 1 after 16 frames,
+        // and a start of 80 after 16 too.
+        if (x>1)
         {
-            x-=5;
+            x=Mathf.Max(x-5,1);
             transform.GetComponentInChildren<GUIText>().fontSize  = x;
         }
         

@@ -7,7 +7,7 @@ public delegate void VideoCallback();
 
 /// <summary>
 /// Shows a rewarded video and pays its reward. ChartboostSetup's events hide the loading view
-/// and, when the video closes, call RewardedVideoCallback.
+/// and, when a completed video closes, call RewardedVideoCallback.
 /// </summary>
 public class VideoAD : CommonUI
 {

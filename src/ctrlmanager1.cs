@@ -180,14 +180,14 @@ public class CtrlManager1 : MonoBehaviour {
 	//sorting the save chess on vertical direction.
 	void SortList(List<GameObject> sortList){
 		for(int j=0;j<sortList.Count;j++){
-			RowColumn thisob=ChessRowCol(CheckChessIndex(sortList[j].transform.position));
-			for(int i=1;i<sortList.Count;i++){
+			for(int i=j+1;i<sortList.Count;i++){
+				RowColumn thisob=ChessRowCol(CheckChessIndex(sortList[j].transform.position));
 				RowColumn temmp=ChessRowCol(CheckChessIndex(sortList[i].transform.position));
 				if(temmp.row<thisob.row){
 					GameObject thisOb=sortList[i];
 					sortList[i]=sortList[j];
 					sortList[j]=thisOb;
-				}else if(temmp.column<thisob.column){
+				}else if(temmp.row==thisob.row&&temmp.column<thisob.column){
 					GameObject thistOb=sortList[i];
 					sortList[i]=sortList[j];
 					sortList[j]=thistOb;
@@ -212,7 +212,7 @@ public class CtrlManager1 : MonoBehaviour {
 				NewUIManager1.Instance.EffectAudio.Play();
 			}
 			//when the click is invaild, this action will case a health lost operation.
-			if(i>-1){
+			if(i>0){
 				int tempnum=i-=1;
 				NewUIManager1.Instance.Health[tempnum].color=new Color(0.68f,0.75f,0.76f,1);
 				if(tempnum<=3){
@@ -261,8 +261,9 @@ public class CtrlManager1 : MonoBehaviour {
 		// board has refilled.
 		bool finish=false;
 		for(int col=0;col<5;col++){
-			// After a group is handled, this returns on the next column pass. That skips the save
-			// and input re-enable at the end of the method until a later scan finds no group.
+			// After a group is handled, this returns on the next column pass, or after the loop
+			// when it was in the last column. That skips the save and input re-enable at the end
+			// of the method until a later scan finds no group.
 			if(finish){return;}
 			for(int j=0;j<5;j++){
 				int index=col*5+j;
@@ -307,6 +308,7 @@ public class CtrlManager1 : MonoBehaviour {
 				m_gameScanList.Clear();
 			}
 		}
+		if(finish){return;}
 		//save the data to the file.
 		NewUIManager1.Instance.CheckCombo=true;
 		GlobalParameter.Instance.CanPress1=true;
@@ -525,7 +527,7 @@ public class CtrlManager1 : MonoBehaviour {
 				StartCoroutine(DelayToInvoke(item,fourList,0.1f));
 			}
 			foreach(GameObject item in fourList){
-				StartCoroutine(DelayToInvoke(item,threeList,0.3f));
+				StartCoroutine(DelayToInvoke(item,threeList,0.2f));
 			}
 			foreach(GameObject item in threeList){
 				StartCoroutine(DelayToInvoke(item,twoList,0.3f));
@@ -928,7 +930,7 @@ public class CtrlManager1 : MonoBehaviour {
 				GameObject tempObj=Instantiate(firstChess,Column1.Instance.ChessArray[selectputoffChessindex].transform.position,Quaternion.identity);
 				tempObj.GetComponentInChildren<GUIText>().text=Column1.Instance.ChessArray[selectputoffChessindex].GetComponentInChildren<GUIText>().text;
 				tempObj.GetComponentInChildren<GUIText>().fontSize=Column1.Instance.ChessArray[selectputoffChessindex].GetComponentInChildren<GUIText>().fontSize;
-				tempObj.GetComponent<SpriteRenderer>().sprite=ResourcesManager.GetImageByFileName(ChessBG,int.Parse(tempObj.GetComponentInChildren<GUIText>().text));
+				AssignChessBg(tempObj);
 				Column1.Instance.ChessArray[selectputoffChessindex].SetActive(false);
 				tempObj.AddComponent<Model1And2Chess>();
 				iTween.ColorTo(tempObj,iTween.Hash("time",0.2f

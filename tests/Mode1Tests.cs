@@ -54,6 +54,20 @@ public class Mode1Tests
         Assert.Equal(4, PlayerPrefs.GetInt("Model1Health"));
         Assert.Equal(Grey, HealthColor(4));
         Assert.Equal(Green, HealthColor(3));
+
+        // Issue 14: when the rescan after a merge finds its group in the last column, the board
+        // stays locked until that group has moved too (it was unlocked at once).
+        foreach (int r in new[] { 2, 3, 4 }) TestGame.SetTile(4, r, 3);
+        LayThreeSixesOnTap();
+        Program.Command(new[] { "tap", "2", "0" });
+        for (int frame = 0; frame < 120; frame++)
+        {
+            Host.Frame();
+            if (Program.Board().Any(t => !t.activeSelf))
+                Assert.False(GlobalParameter.Instance.CanPress1 || CtrlManager1.Instance.GetComponent<BoxCollider2D>().enabled, "unlocked at frame " + frame);
+        }
+        Assert.Equal("4", TestGame.Board()[24]);
+        Assert.True(GlobalParameter.Instance.CanPress1);
     }
 
     [Fact]

@@ -29,6 +29,17 @@ public class Mode3Tests
         Assert.Equal("3", board[0]);
         Assert.Equal(next, board.Skip(1).Single(t => t != ""));
 
+        // Issue 14: a swipe while the last one's tiles still move does nothing (the board took
+        // input again on the next frame).
+        for (int i = 1; i < 25; i++)
+        {
+            Empty(i / 5, i % 5);
+        }
+        QuickSwipe(new Vector3(0, -150, 0));
+        QuickSwipe(new Vector3(0, 150, 0));
+        Host.Run(1);
+        Assert.Equal("3", TestGame.Board()[4]);
+
         // Full but for the top of column 0; swiping up slides it and the new tile fills the
         // bottom cell. 6s and 12s alternate, so nothing then merges, whatever the new tile.
         for (int c = 1; c < 5; c++)
@@ -49,9 +60,22 @@ public class Mode3Tests
 
         board = TestGame.Board();
         Assert.Equal(new[] { "48", "96", "192", "96", next }, board.Take(5));
+        Assert.False(CtrlManager3.Instance.GetComponent<BoxCollider2D>().enabled); // game over holds it
         TestGame.Do("wait 3");
         Assert.Equal("End", TestGame.Scene);
         Assert.Equal(board.Sum(int.Parse).ToString(), TestGame.Text("GetScoreTxt"));
+    }
+
+    // A swipe across the board's middle in three frames, faster than the player's.
+    static void QuickSwipe(Vector3 move)
+    {
+        Vector3 centre = Camera.main.WorldToScreenPoint(Program.Board()[12].transform.position);
+        Host.PointerDown(centre);
+        Host.Frame();
+        Host.PointerMove(centre + move);
+        Host.Frame();
+        Host.PointerUp();
+        Host.Frame();
     }
 
     // Mode 3's empty cell: no sprite and no text.

@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Reflection;
+using ChartboostSDK;
 using UnityEngine;
 using Xunit;
 
@@ -59,6 +61,13 @@ public class PropTests
         Assert.Equal("Fail!", TestGame.Text("popUp"));
         Assert.Equal(0, PlayerPrefs.GetInt("TotalPut"));
         TestGame.Do("click ClosePopUpBtn");
+
+        // Issue 14: a video closed before its end pays nothing.
+        bool paid = false;
+        VideoAD.instance.SetRewardCallback(() => paid = true);
+        var closed = (System.Action<CBLocation>)typeof(Chartboost).GetField("didCloseRewardedVideo", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        closed(CBLocation.HomeScreen);
+        Assert.False(paid);
 
         TestGame.Do("click WatchToGetPropBtn");
         Assert.False(TestGame.IsShown("FreePanel"));

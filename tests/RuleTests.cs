@@ -180,7 +180,7 @@ public class RuleTests
     }
 
     [Fact]
-    public void Mode3Board_SavesAndLoadsWithEmptyCells()
+    public void Mode3Board_SavesAndLoadsWithEmptyCells_AMissingSaveLeavesIt()
     {
         Open(3);
         GameObject[] board = Program.Board();
@@ -199,6 +199,11 @@ public class RuleTests
         Assert.Equal(saved, TestGame.Board());
         Assert.Equal(new[] { "6", "2" }, new[] { 7, 24 }.Select(i => board[i].GetComponent<SpriteRenderer>().sprite.name));
         Assert.Equal(23, board.Count(t => t.GetComponentInChildren<GUIText>().text == null));
+
+        // Issue 14: a save that is missing leaves the board as it is (the load threw).
+        Saving.LoadPanel3("missing.json", board, CtrlManager3.Instance.ChessBG);
+        Saving.LoadingPanel1or2("missing.json", board, CtrlManager3.Instance.ChessBG);
+        Assert.Equal(saved, TestGame.Board());
     }
 
     // A first visit to mode 2 or 3, help closed, the deal settled.

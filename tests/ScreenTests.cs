@@ -62,6 +62,7 @@ public class ScreenTests
         Do("click Play");
         Assert.Equal("Model2", Scene);
         Assert.Equal(1, PlayerPrefs.GetInt("Model2PlayCount"));
+        Assert.Equal(locale.StartsWith("en") ? "jc2_2En" : "jc2_2Ch", Shown("Teach2").GetComponent<Image>().sprite?.name);
 
         Do("click CloseHelpBtn");
         // 8 onto 8 makes 16 and scores it.

@@ -87,8 +87,9 @@ public class Column1 : MonoBehaviour
 
     /// <summary>
     /// Breaks up three equal tiles in a line or an L. ChessArray is read as five-wide rows, so i±1
-    /// is a horizontal neighbour within the same five and i±5 a vertical one. The middle tile of each match loses one,
-    /// or becomes 2 if it was 1: 3,3,3 turns into 3,2,3. Nothing happens until all 25 tiles exist.
+    /// is a horizontal neighbour within the same five and i±5 a vertical one. The middle tile of
+    /// each match loses one, or becomes 2 if it was 1: 3,3,3 turns into 3,2,3. Nothing happens
+    /// until all 25 tiles exist.
     /// </summary>
     void ScanPanel()
     {

@@ -19,7 +19,7 @@ using ModeNameSpace;
 
 using publicScrpit;
 
-using Advertisements;
+using UnityEngine.Advertisements;
 
 using LitJson;
 

@@ -17,11 +17,6 @@ namespace UnityEngine.Advertisements
     internal static class NamespaceMarker { }
 }
 
-namespace Advertisements
-{
-    internal static class NamespaceMarker { }
-}
-
 namespace DG.Tweening
 {
     internal static class NamespaceMarker { }

@@ -133,9 +133,7 @@ public class AdBridge {
 	/// </summary>
 	public int DeviceBannerSizeWidth()
 	{
-		int resWidthHalf = 0;
-
-		return resWidthHalf;
+		return 0;
 	}
 
 }

@@ -61,9 +61,8 @@ public class BuildDate : MonoBehaviour
         // TimeSpan(days, hours, minutes, seconds): Build counts days and Revision counts
         // two-second steps. Build 100 with Revision 3600 gives 100 days plus 7200 seconds (2
         // hours).
-        var add = new TimeSpan(version.Build, 0, 0, version.Revision * 2); // Build and revision are the number of days/number of seconds since start.
-        DateTime build = start.Add(add);
-        return build;
+        var elapsed = new TimeSpan(version.Build, 0, 0, version.Revision * 2); // Build and revision are the number of days/number of seconds since start.
+        return start.Add(elapsed);
     }
 
     /// <summary>

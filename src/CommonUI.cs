@@ -25,7 +25,7 @@ public class CommonUI : MonoBehaviour {
         set
         {
             if (loadImage != null)
-                loadImage.fillAmount = (value / (float)100);
+                loadImage.fillAmount = (value / 100f);
         }
     }
     IEnumerator LoadNextLevelAsync(string sceneName)

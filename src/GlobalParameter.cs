@@ -163,9 +163,9 @@ public struct RowColumn
 	public int row;
 	public int column;
 
-	public RowColumn(int p1, int p2)
+	public RowColumn(int row, int column)
 	{
-		row = p1;
-		column = p2;
+		this.row = row;
+		this.column = column;
 	}
 }

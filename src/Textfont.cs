@@ -1,10 +1,10 @@
 using UnityEngine;
 public class Textfont : MonoBehaviour
 {
-    int x;
+    int currentFontSize;
 	// Use this for initialization
 	void Start () {
-        x = transform.GetComponentInChildren<GUIText>().fontSize;
+        currentFontSize = transform.GetComponentInChildren<GUIText>().fontSize;
 
     }
 	
@@ -13,10 +13,10 @@ public class Textfont : MonoBehaviour
     {
         // Shrinks by 5 each frame down to 1. For example, a start of 81 reaches 1 after 16 frames,
         // and a start of 80 after 16 too.
-        if (x>1)
+        if (currentFontSize>1)
         {
-            x=Mathf.Max(x-5,1);
-            transform.GetComponentInChildren<GUIText>().fontSize  = x;
+            currentFontSize=Mathf.Max(currentFontSize-5,1);
+            transform.GetComponentInChildren<GUIText>().fontSize  = currentFontSize;
         }
         
 

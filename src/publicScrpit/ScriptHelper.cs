@@ -14,22 +14,22 @@ namespace publicScrpit
             // Returns the values 0 to 24, each exactly once, in random order. Draws are retried
             // until all 25 distinct values have appeared, so the loop always ends with a full
             // permutation.
-            int[] returnnum = new int[25];
+            int[] result = new int[25];
             List<int> list = new List<int>();
             while (list.Count < 25)
             {
                 // The integer Random.Range excludes its upper bound, so this draws from 0 to 24.
-                int num2 = Random.Range(0, 25);
-                if (!list.Contains(num2))
+                int drawn = Random.Range(0, 25);
+                if (!list.Contains(drawn))
                 {
-                    list.Add(num2);
+                    list.Add(drawn);
                 }
             }
-            for (int i = 0; i < returnnum.Length; i++)
+            for (int i = 0; i < result.Length; i++)
             {
-                returnnum[i] = list[i];
+                result[i] = list[i];
             }
-            return returnnum;
+            return result;
         }
         /// <summary>
         /// 检测文本的值
@@ -148,11 +148,9 @@ namespace publicScrpit
         /// </summary>
         public static int GetSecFrom2017()
         {
-            int SecRecord = 0;
             System.DateTime start2017 = new System.DateTime(2017, 1, 1, 0, 0, 0, 0);
-            long TicksValueTrans2017 = (System.DateTime.Now.Ticks - start2017.Ticks) / 10000;
-            SecRecord = (int)(TicksValueTrans2017 / 1000);
-            return SecRecord;
+            long msSince2017 = (System.DateTime.Now.Ticks - start2017.Ticks) / 10000;
+            return (int)(msSince2017 / 1000);
 
         }
         /// <summary>
@@ -290,8 +288,8 @@ namespace publicScrpit
         /// </summary>
         public static int returnValue(GameObject[] arr, int return1value, int return2value)
         {
-            int num1 = 0;
-            int num2 = 0;
+            int onesCount = 0;
+            int twosCount = 0;
             for (int i = 0; i < arr.Length; i++)
             {
                 if (arr[i].GetComponent<SpriteRenderer>().sprite != null)
@@ -300,26 +298,26 @@ namespace publicScrpit
                      // int.Parse throws.
                      if (int.Parse(arr[i].GetComponentInChildren<GUIText>().text) == 1)
                     {
-                       num1++;
+                       onesCount++;
                     }
                      else if (int.Parse(arr[i].GetComponentInChildren<GUIText>().text) == 2)
                      {
-                         num2++;
+                         twosCount++;
                      }     
                 }
             }
-            if (num1 > num2)
+            if (onesCount > twosCount)
             {
-                int num = num1 - num2;
-                if (num >= 5)
+                int lead = onesCount - twosCount;
+                if (lead >= 5)
                 {
                     return return2value;
                 }
                 else
                 {
-                    // Range(0, 100) gives 0 to 99, so index < 33 is true 33 times in 100.
-                    int index = UnityEngine.Random.Range(0, 100);
-                    if (index >= 0 && index < 33)
+                    // Range(0, 100) gives 0 to 99, so roll < 33 is true 33 times in 100.
+                    int roll = UnityEngine.Random.Range(0, 100);
+                    if (roll >= 0 && roll < 33)
                     {
                         return return1value;
                     }
@@ -329,17 +327,17 @@ namespace publicScrpit
                     }
                 }
             }
-            else if (num1 < num2)
+            else if (onesCount < twosCount)
             {
-                int num = num2 - num1;
-                if (num >= 5)
+                int lead = twosCount - onesCount;
+                if (lead >= 5)
                 {
                     return return1value;
                 }
                 else
                 {
-                    int index = UnityEngine.Random.Range(0, 100);
-                    if (index >= 0 && index < 33)
+                    int roll = UnityEngine.Random.Range(0, 100);
+                    if (roll >= 0 && roll < 33)
                     {
                         return return2value;
                     }
@@ -430,14 +428,14 @@ namespace publicScrpit
             }
             // Largest piece value on cells that have a sprite. It starts at 0, so an empty board
             // saves 0.
-            int tempnum = 0;
+            int maxPieceValue = 0;
             for (int i = 0; i < Arr.Length; i++)
             {
                 if ((Arr[i].GetComponent<SpriteRenderer>().sprite != null))
                 {
-                    if (int.Parse(Arr[i].GetComponentInChildren<GUIText>().text) > tempnum)
+                    if (int.Parse(Arr[i].GetComponentInChildren<GUIText>().text) > maxPieceValue)
                     {
-                        tempnum = int.Parse(Arr[i].GetComponentInChildren<GUIText>().text);
+                        maxPieceValue = int.Parse(Arr[i].GetComponentInChildren<GUIText>().text);
                     }
                 }
             }
@@ -475,14 +473,14 @@ namespace publicScrpit
 
             if (!PlayerPrefs.HasKey(maxnumKey))
             {
-                savenum = tempnum;
+                savenum = maxPieceValue;
                 PlayerPrefs.SetInt(maxnumKey, savenum);
             }
             else
             {
-                if (tempnum>PlayerPrefs.GetInt(maxnumKey))
+                if (maxPieceValue>PlayerPrefs.GetInt(maxnumKey))
                 {
-                    savenum = tempnum;
+                    savenum = maxPieceValue;
                     PlayerPrefs.SetInt(maxnumKey, savenum);
                 }
             }
@@ -510,7 +508,7 @@ namespace publicScrpit
         {
             // Marks the mode as ended. CheckDeath resets this flag to 0.
             PlayerPrefs.SetInt(death, 1);
-            int tempscore = 0;
+            int boardSum = 0;
             //遍历root下的棋盘格  全部加起来
             score = 0;
 
@@ -518,12 +516,12 @@ namespace publicScrpit
             // as an int.
             for (int i = 0; i < Arr.Length; i++)
             {
-                tempscore += int.Parse(Arr[i].GetComponentInChildren<GUIText>().text);
+                boardSum += int.Parse(Arr[i].GetComponentInChildren<GUIText>().text);
             }
             // Final score is the board sum plus the displayed score. For example, cells 2, 3 and 5
             // with a shown score of 10 store 20. The score is stored unconditionally, while best
             // only rises.
-            score = tempscore;
+            score = boardSum;
             //棋盘格上的分数加上UIscore上面的分数   作为界面的分数输出
             score += int.Parse(scoreTxt.text);
             //保存分数
@@ -569,8 +567,8 @@ namespace publicScrpit
         public static void Banner1()
         {
             // Values 0 to 24 out of 0 to 49 give a 25 in 50, or 50%, chance.
-            int tempnum = Random.Range(0, 50);
-            if (tempnum>=0&&tempnum<=24)
+            int roll = Random.Range(0, 50);
+            if (roll>=0&&roll<=24)
             {
                 AdsManager.instance.ShowADInter();
             }
@@ -581,8 +579,8 @@ namespace publicScrpit
         public static void Banner2()
         {
             // Values 0 to 24 out of 0 to 99 give a 25 in 100 chance.
-            int tempnum = Random.Range(0, 100);
-            if (tempnum >= 0 && tempnum <= 24)
+            int roll = Random.Range(0, 100);
+            if (roll >= 0 && roll <= 24)
             {
                 AdsManager.instance.ShowADInter();
             }
@@ -590,7 +588,7 @@ namespace publicScrpit
         /// <summary>
         /// 按到声音按钮  背景音乐改变，修改UI
         /// </summary>
-        public static void PressSoundBtn(UnityEngine.UI.Button Soundbtn,Sprite[] UIArr, GameObject btnManager, GameObject m_mytransform,GameObject EffectAudio)
+        public static void PressSoundBtn(UnityEngine.UI.Button Soundbtn,Sprite[] UIArr, GameObject btnManager, GameObject managerObject,GameObject EffectAudio)
         {
             // The sound state is read from the button sprite. This relies on Resources.Load
             // returning the same Sprite object for the same path.
@@ -600,7 +598,7 @@ namespace publicScrpit
                 CtrlAudio.instance.SoundOff();
                 Soundbtn.GetComponent<AudioSource>().enabled = false;
                 btnManager.GetComponent<AudioSource>().enabled = false;
-                m_mytransform.GetComponent<AudioSource>().enabled = false;
+                managerObject.GetComponent<AudioSource>().enabled = false;
                 EffectAudio.GetComponentInChildren<AudioSource>().enabled = false;
                 // The stored value 1 means sound off and 2 means sound on. EnterModeSound reads
                 // this same encoding.
@@ -613,7 +611,7 @@ namespace publicScrpit
                 CtrlAudio.instance.SoundOn();
                 Soundbtn.GetComponent<AudioSource>().enabled = true;
                 btnManager.GetComponent<AudioSource>().enabled = true;
-                m_mytransform.GetComponent<AudioSource>().enabled = true;
+                managerObject.GetComponent<AudioSource>().enabled = true;
                 EffectAudio.GetComponentInChildren<AudioSource>().enabled = true;
                 GlobalParameter.Instance.CheckSoundOff =  2;
                 PlayerPrefs.SetInt("Sound", GlobalParameter.Instance.CheckSoundOff);
@@ -622,7 +620,7 @@ namespace publicScrpit
         /// <summary>
         /// 进入不同模式检测声音状态 用来改变 声音按钮的image
         /// </summary>
-        public static void EnterModeSound(UnityEngine.UI.Button Soundbtn, Sprite[] UIArr, GameObject btnManager, GameObject m_mytransform, GameObject EffectAudio)
+        public static void EnterModeSound(UnityEngine.UI.Button Soundbtn, Sprite[] UIArr, GameObject btnManager, GameObject managerObject, GameObject EffectAudio)
         {
             // When the key is unset, GetInt returns 0, so neither branch runs and the button and
             // sources stay as they are.
@@ -632,7 +630,7 @@ namespace publicScrpit
                 CtrlAudio.instance.SoundOff();
                 Soundbtn.GetComponent<AudioSource>().enabled = false;
                 btnManager.GetComponent<AudioSource>().enabled = false;
-                m_mytransform.GetComponent<AudioSource>().enabled = false;
+                managerObject.GetComponent<AudioSource>().enabled = false;
                 EffectAudio.GetComponentInChildren<AudioSource>().enabled = false;
             }
             else if(PlayerPrefs.GetInt("Sound") == 2)
@@ -641,7 +639,7 @@ namespace publicScrpit
                 CtrlAudio.instance.SoundOn();
                 Soundbtn.GetComponent<AudioSource>().enabled = true;
                 btnManager.GetComponent<AudioSource>().enabled = true;
-                m_mytransform.GetComponent<AudioSource>().enabled = true;
+                managerObject.GetComponent<AudioSource>().enabled = true;
                 EffectAudio.GetComponentInChildren<AudioSource>().enabled = true;
             }
         }
@@ -657,7 +655,7 @@ namespace publicScrpit
         /// <summary>
         /// 进入模式语言切换
         /// </summary>
-        public static void EnterModeLanguage(Text ModeCH,Text ModeEN,Text BestLanguage,Text ScoreLanguage,Text ReStartTxt,Text ReturnStartTxt,Text ReStartPanelTxt,Text FreePanelBuyPropTxt,ref string str1,Image Teach1,Image Teach2,int TeachArr1,int TeachArr2,int TeachArr3,int TeachArr4,Sprite[] TeachArr,string SpritePath1,string SpritePath2,string SpritePath3,string SpritePath4)
+        public static void EnterModeLanguage(Text ModeCH,Text ModeEN,Text BestLanguage,Text ScoreLanguage,Text ReStartTxt,Text ReturnStartTxt,Text ReStartPanelTxt,Text FreePanelBuyPropTxt,ref string countPrefix,Image Teach1,Image Teach2,int TeachArr1,int TeachArr2,int TeachArr3,int TeachArr4,Sprite[] TeachArr,string SpritePath1,string SpritePath2,string SpritePath3,string SpritePath4)
         {
             // The label for the chosen language is shown, and the other label is left as it is.
             // SpritePath1 and SpritePath2 are the Chinese images, and SpritePath3 and SpritePath4
@@ -671,8 +669,8 @@ namespace publicScrpit
                 FreePanelBuyPropTxt.text = "￥6.00";
                 ReturnStartTxt.text = "返回主页";
                 ReStartPanelTxt.text = "确定重新开始吗？";
-                // str1 is the prefix that PressToolBtn puts before the remaining-count text.
-                str1 = "使用此道具剩余次数 :";
+                // PressToolBtn puts countPrefix before the remaining-count text.
+                countPrefix = "使用此道具剩余次数 :";
                 Teach1.sprite = Resources.Load<Sprite>(SpritePath1);
                 Teach2.sprite = Resources.Load<Sprite>(SpritePath2);
             }
@@ -685,7 +683,7 @@ namespace publicScrpit
                 ReturnStartTxt.text = "Return";
                 FreePanelBuyPropTxt.text = "$0.99";
                 ReStartPanelTxt.text = "Are you sure to restart?";
-                str1 = "Times Left for this item:";
+                countPrefix = "Times Left for this item:";
                 Teach1.sprite = Resources.Load<Sprite>(SpritePath3);
                 Teach2.sprite = Resources.Load<Sprite>(SpritePath4);
             }
@@ -693,19 +691,19 @@ namespace publicScrpit
         /// <summary>
         /// 按到道具按钮的通用方法
         /// </summary>
-        public static void PressToolBtn(bool modepress, string Totalput,GameObject ToolPanel,Image ToolOnToolPanel,string ToolPath1,string ToolPath2,Sprite[] UIArr,int UIArrIndex,GameObject PlayingBG,GameObject GameRoot,Text ShowtoolTxt,ref string str1,string str,AudioSource sourceAudio,string AudioClipPath,GameObject FreePanel,Image ToolOnFreePanel1,Image ToolOnFreePanel2,ref int checktool,int checktoolvalue)
+        public static void PressToolBtn(bool modepress, string countKey,GameObject ToolPanel,Image ToolOnToolPanel,string ToolPath1,string ToolPath2,Sprite[] UIArr,int UIArrIndex,GameObject PlayingBG,GameObject GameRoot,Text ShowtoolTxt,ref string countPrefix,string countText,AudioSource sourceAudio,string AudioClipPath,GameObject FreePanel,Image ToolOnFreePanel1,Image ToolOnFreePanel2,ref int checktool,int checktoolvalue)
         {
             // When modepress is false, nothing happens.
             if (modepress)
             {
                 // With uses left the tool panel opens. With none left the free panel opens
                 // instead. Both paths hide the board and record checktoolvalue.
-                if (PlayerPrefs.GetInt(Totalput) > 0)
+                if (PlayerPrefs.GetInt(countKey) > 0)
                 {
                     ToolPanel.SetActive(true);
                     ToolOnToolPanel.GetComponent<Image>().sprite = Resources.Load<Sprite>(ToolPath1);
                     HideGameObject(PlayingBG, GameRoot);
-                    ShowtoolTxt.text = str1 + str;
+                    ShowtoolTxt.text = countPrefix + countText;
                     sourceAudio.clip = Resources.Load<AudioClip>(AudioClipPath);
                     checktool = checktoolvalue;
                 }

@@ -307,7 +307,7 @@ public class NewUIManager1 : MonoBehaviour
             {
                 PlayerPrefs.SetInt("Death1", 0);
 
-                EnabledObject(PlayingBg, GameRoot);
+                DisableBoard(PlayingBg, GameRoot);
 
                 PlayerPrefs.SetInt("SaveModel1Panel", 0);
 
@@ -446,11 +446,11 @@ public class NewUIManager1 : MonoBehaviour
 
             // Seconds left in the cooldown. For example, saved 1000 and now 1250 gives 300 - 250 =
             // 50, so MinLeft 0 and SecLeft 50 show as "00:50".
-            int Count_00 = 300 - (ScriptHelper.GetSecFrom2017() - PlayerPrefs.GetInt("VideoTimeAboutFreash"));
+            int secondsLeft = 300 - (ScriptHelper.GetSecFrom2017() - PlayerPrefs.GetInt("VideoTimeAboutFreash"));
 
-            int MinLeft = Count_00 / 60;
+            int MinLeft = secondsLeft / 60;
 
-            int SecLeft = Count_00 % 60;
+            int SecLeft = secondsLeft % 60;
 
             WatchPropVideoCountTxt.text = string.Format("{0:D2}:{1:d2}", MinLeft, SecLeft);
 
@@ -489,7 +489,7 @@ public class NewUIManager1 : MonoBehaviour
         ScriptHelper.Banner2();
         ReStartPanel.SetActive(true);
 
-        EnabledObject(PlayingBg, GameRoot);
+        DisableBoard(PlayingBg, GameRoot);
 
     }
 
@@ -540,7 +540,7 @@ public class NewUIManager1 : MonoBehaviour
 
         ReStartPanel.SetActive(false);
 
-        AbledObject(PlayingBg, GameRoot);
+        EnableBoard(PlayingBg, GameRoot);
 
     }
 
@@ -601,7 +601,7 @@ public class NewUIManager1 : MonoBehaviour
 
 
 
-            AbledObject(PlayingBg, GameRoot);
+            EnableBoard(PlayingBg, GameRoot);
 
 
 
@@ -662,7 +662,7 @@ public class NewUIManager1 : MonoBehaviour
 
             pressputoffBtn = true;
 
-            AbledObject(PlayingBg, GameRoot);
+            EnableBoard(PlayingBg, GameRoot);
 
             PlusCamera.enabled = true;
 
@@ -680,7 +680,7 @@ public class NewUIManager1 : MonoBehaviour
 
         ToolPanel.SetActive(false);
 
-        AbledObject(PlayingBg, GameRoot);
+        EnableBoard(PlayingBg, GameRoot);
 
     }
 
@@ -693,7 +693,7 @@ public class NewUIManager1 : MonoBehaviour
 
         TeachImgController.SetActive(false);
 
-        AbledObject(PlayingBg, GameRoot);
+        EnableBoard(PlayingBg, GameRoot);
 
         ShowTeach = false;
 
@@ -716,7 +716,7 @@ public class NewUIManager1 : MonoBehaviour
 
         TeachImgController.SetActive(true);
 
-        EnabledObject(PlayingBg, GameRoot);
+        DisableBoard(PlayingBg, GameRoot);
 
         ShowTeach = true;
 
@@ -791,44 +791,44 @@ public class NewUIManager1 : MonoBehaviour
 
         FreePanel.SetActive(false);
 
-        AbledObject(PlayingBg, GameRoot);
+        EnableBoard(PlayingBg, GameRoot);
 
     }
 
 
 
     /// <summary>
-    /// Blocks board input while a panel is open: turns off the collider and CtrlManager1 on obj1
-    /// and hides obj2.
+    /// Blocks board input while a panel is open: turns off the collider and CtrlManager1 on board
+    /// and hides gameRoot.
     /// </summary>
-    void EnabledObject(GameObject obj1, GameObject obj2)
+    void DisableBoard(GameObject board, GameObject gameRoot)
     {
 
-        if (obj1.GetComponent<BoxCollider2D>().enabled == true)
+        if (board.GetComponent<BoxCollider2D>().enabled == true)
 
         {
 
-            obj1.GetComponent<BoxCollider2D>().enabled = false;
+            board.GetComponent<BoxCollider2D>().enabled = false;
 
         }
 
 
 
-        if (obj1.GetComponent<CtrlManager1>().enabled == true)
+        if (board.GetComponent<CtrlManager1>().enabled == true)
 
         {
 
-            obj1.GetComponent<CtrlManager1>().enabled = false;
+            board.GetComponent<CtrlManager1>().enabled = false;
 
         }
 
 
 
-        if (obj2.activeSelf == true)
+        if (gameRoot.activeSelf == true)
 
         {
 
-            obj2.SetActive(false);
+            gameRoot.SetActive(false);
 
         }
 
@@ -837,36 +837,36 @@ public class NewUIManager1 : MonoBehaviour
 
 
     /// <summary>
-    /// Undoes EnabledObject, restoring board input and showing obj2.
+    /// Undoes DisableBoard, restoring board input and showing gameRoot.
     /// </summary>
-    void AbledObject(GameObject obj1, GameObject obj2)
+    void EnableBoard(GameObject board, GameObject gameRoot)
     {
 
-        if (obj1.GetComponent<BoxCollider2D>().enabled == false)
+        if (board.GetComponent<BoxCollider2D>().enabled == false)
 
         {
 
-            obj1.GetComponent<BoxCollider2D>().enabled = true;
+            board.GetComponent<BoxCollider2D>().enabled = true;
 
         }
 
 
 
-        if (obj1.GetComponent<CtrlManager1>().enabled == false)
+        if (board.GetComponent<CtrlManager1>().enabled == false)
 
         {
 
-            obj1.GetComponent<CtrlManager1>().enabled = true;
+            board.GetComponent<CtrlManager1>().enabled = true;
 
         }
 
 
 
-        if (obj2.activeSelf == false)
+        if (gameRoot.activeSelf == false)
 
         {
 
-            obj2.SetActive(true);
+            gameRoot.SetActive(true);
 
         }
 
@@ -972,9 +972,7 @@ public class NewUIManager1 : MonoBehaviour
 
         yield return new WaitForSeconds(0.2f);
 
-        int[] randomArr = new int[25];
-
-        randomArr = ScriptHelper.randomNumber();
+        int[] randomArr = ScriptHelper.randomNumber();
 
         for (int i = 0; i < delete.Count; i++)
         {
@@ -996,12 +994,12 @@ public class NewUIManager1 : MonoBehaviour
     /// <summary>
     /// The 0.6 s destroy delay outlasts the 0.5 s float tween, so the score text finishes rising.
     /// </summary>
-    IEnumerator DestroyScore(GameObject scoreTxt)
+    IEnumerator DestroyScore(GameObject floatingScore)
     {
 
         yield return new WaitForSeconds(0);
 
-        Destroy(scoreTxt, 0.6f);
+        Destroy(floatingScore, 0.6f);
 
     }
     /// <summary>
@@ -1078,7 +1076,7 @@ public class NewUIManager1 : MonoBehaviour
     {
         FreePanel.SetActive(false);
 
-        AbledObject(PlayingBg, GameRoot);
+        EnableBoard(PlayingBg, GameRoot);
 
 
 
@@ -1133,7 +1131,7 @@ public class NewUIManager1 : MonoBehaviour
 
         FreePanel.SetActive(false);
 
-        AbledObject(PlayingBg, GameRoot);
+        EnableBoard(PlayingBg, GameRoot);
 
         // PressPutoff passes UIArr index 10, so that sprite marks the remove panel. Any other
         // sprite is treated as refresh. Totals are rewritten unchanged.
@@ -1171,7 +1169,7 @@ public class NewUIManager1 : MonoBehaviour
     {
         FreePanel.SetActive(false);
 
-        AbledObject(PlayingBg, GameRoot);
+        EnableBoard(PlayingBg, GameRoot);
 
         // Adds 9 remove uses to the shared total and saves it.
         GlobalParameter.Instance.TotalPutProp = 9 + GlobalParameter.Instance.TotalPutProp;
@@ -1184,7 +1182,7 @@ public class NewUIManager1 : MonoBehaviour
     {
         FreePanel.SetActive(false);
 
-        AbledObject(PlayingBg, GameRoot);
+        EnableBoard(PlayingBg, GameRoot);
 
         // Adds 9 refresh uses to the shared total and saves it.
         GlobalParameter.Instance.TotalFreashprop = 9 + GlobalParameter.Instance.TotalFreashprop;

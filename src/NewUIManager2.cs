@@ -284,7 +284,7 @@ public class NewUIManager2 : MonoBehaviour
             {
                 PlayerPrefs.SetInt("Death2", 0);
 
-                EnabledObject(PlayingBg, GameRoot);
+                DisableBoard(PlayingBg, GameRoot);
 
                 PlayerPrefs.SetInt("SaveModel2Panel", 0);
 
@@ -310,8 +310,8 @@ public class NewUIManager2 : MonoBehaviour
         ScriptHelper.EnterModeSound(Soundbtn, UIArr, btnManager, gameObject, ScoreEffect);
         // FindObjectsOfTypeAll also returns inactive buttons, so buttons on hidden panels get the
         // click sound too.
-        var btninanim2 = (Resources.FindObjectsOfTypeAll(typeof(Button))) as Button[];
-        foreach (var buttonInScene in btninanim2)
+        var buttons = (Resources.FindObjectsOfTypeAll(typeof(Button))) as Button[];
+        foreach (var buttonInScene in buttons)
         {
             buttonInScene.GetComponent<Button>().onClick.AddListener(() => { btnlistener.instance.soundon(); });
         }
@@ -476,11 +476,11 @@ public class NewUIManager2 : MonoBehaviour
 
             // Seconds left in the cooldown. For example, saved 1000 and now 1250 gives 300 - 250 =
             // 50, so MinLeft 0 and SecLeft 50 show as "00:50".
-            int Count_00 = 300 - (ScriptHelper.GetSecFrom2017() - PlayerPrefs.GetInt("VideoTimeAboutFreash"));
+            int secondsLeft = 300 - (ScriptHelper.GetSecFrom2017() - PlayerPrefs.GetInt("VideoTimeAboutFreash"));
 
-            int MinLeft = Count_00 / 60;
+            int MinLeft = secondsLeft / 60;
 
-            int SecLeft = Count_00 % 60;
+            int SecLeft = secondsLeft % 60;
 
             WatchPropVideoCountTxt.text = string.Format("{0:D2}:{1:d2}", MinLeft, SecLeft);
 
@@ -519,7 +519,7 @@ public class NewUIManager2 : MonoBehaviour
         ScriptHelper.Banner2();
         ReStartPanel.SetActive(true);
 
-        EnabledObject(PlayingBg, GameRoot);
+        DisableBoard(PlayingBg, GameRoot);
 
     }
 
@@ -565,7 +565,7 @@ public class NewUIManager2 : MonoBehaviour
 
         ReStartPanel.SetActive(false);
 
-        AbledObject(PlayingBg, GameRoot);
+        EnableBoard(PlayingBg, GameRoot);
 
     }
 
@@ -629,7 +629,7 @@ public class NewUIManager2 : MonoBehaviour
 
 
 
-            AbledObject(PlayingBg, GameRoot);
+            EnableBoard(PlayingBg, GameRoot);
 
 
 
@@ -689,7 +689,7 @@ public class NewUIManager2 : MonoBehaviour
 
             pressputoffBtn = true;
 
-            AbledObject(PlayingBg, GameRoot);
+            EnableBoard(PlayingBg, GameRoot);
 
             PlusCamera.enabled = true;
 
@@ -707,7 +707,7 @@ public class NewUIManager2 : MonoBehaviour
 
         ToolPanel.SetActive(false);
 
-        AbledObject(PlayingBg, GameRoot);
+        EnableBoard(PlayingBg, GameRoot);
 
     }
 
@@ -720,7 +720,7 @@ public class NewUIManager2 : MonoBehaviour
 
         TeachImgController.SetActive(false);
 
-        AbledObject(PlayingBg, GameRoot);
+        EnableBoard(PlayingBg, GameRoot);
 
         ShowTeach = false;
 
@@ -743,7 +743,7 @@ public class NewUIManager2 : MonoBehaviour
 
         TeachImgController.SetActive(true);
 
-        EnabledObject(PlayingBg, GameRoot);
+        DisableBoard(PlayingBg, GameRoot);
 
         ShowTeach = true;
 
@@ -809,44 +809,44 @@ public class NewUIManager2 : MonoBehaviour
 
         FreePanel.SetActive(false);
 
-        AbledObject(PlayingBg, GameRoot);
+        EnableBoard(PlayingBg, GameRoot);
 
     }
 
 
 
     /// <summary>
-    /// Blocks board input while a panel is open: turns off the collider and CtrlManager2 on obj1
-    /// and hides obj2.
+    /// Blocks board input while a panel is open: turns off the collider and CtrlManager2 on board
+    /// and hides gameRoot.
     /// </summary>
-    void EnabledObject(GameObject obj1, GameObject obj2)
+    void DisableBoard(GameObject board, GameObject gameRoot)
     {
 
-        if (obj1.GetComponent<BoxCollider2D>().enabled == true)
+        if (board.GetComponent<BoxCollider2D>().enabled == true)
 
         {
 
-            obj1.GetComponent<BoxCollider2D>().enabled = false;
+            board.GetComponent<BoxCollider2D>().enabled = false;
 
         }
 
 
 
-        if (obj1.GetComponent<CtrlManager2>().enabled == true)
+        if (board.GetComponent<CtrlManager2>().enabled == true)
 
         {
 
-            obj1.GetComponent<CtrlManager2>().enabled = false;
+            board.GetComponent<CtrlManager2>().enabled = false;
 
         }
 
 
 
-        if (obj2.activeSelf == true)
+        if (gameRoot.activeSelf == true)
 
         {
 
-            obj2.SetActive(false);
+            gameRoot.SetActive(false);
 
         }
 
@@ -855,36 +855,36 @@ public class NewUIManager2 : MonoBehaviour
 
 
     /// <summary>
-    /// Undoes EnabledObject, restoring board input and showing obj2.
+    /// Undoes DisableBoard, restoring board input and showing gameRoot.
     /// </summary>
-    void AbledObject(GameObject obj1, GameObject obj2)
+    void EnableBoard(GameObject board, GameObject gameRoot)
     {
 
-        if (obj1.GetComponent<BoxCollider2D>().enabled == false)
+        if (board.GetComponent<BoxCollider2D>().enabled == false)
 
         {
 
-            obj1.GetComponent<BoxCollider2D>().enabled = true;
+            board.GetComponent<BoxCollider2D>().enabled = true;
 
         }
 
 
 
-        if (obj1.GetComponent<CtrlManager2>().enabled == false)
+        if (board.GetComponent<CtrlManager2>().enabled == false)
 
         {
 
-            obj1.GetComponent<CtrlManager2>().enabled = true;
+            board.GetComponent<CtrlManager2>().enabled = true;
 
         }
 
 
 
-        if (obj2.activeSelf == false)
+        if (gameRoot.activeSelf == false)
 
         {
 
-            obj2.SetActive(true);
+            gameRoot.SetActive(true);
 
         }
 
@@ -955,9 +955,7 @@ public class NewUIManager2 : MonoBehaviour
 
         yield return new WaitForSeconds(0.2f);
 
-        int[] randomArr = new int[25];
-
-        randomArr = ScriptHelper.randomNumber();
+        int[] randomArr = ScriptHelper.randomNumber();
 
         for (int i = 0; i < delete.Count; i++)
         {
@@ -981,12 +979,12 @@ public class NewUIManager2 : MonoBehaviour
     /// <summary>
     /// The 0.6 s destroy delay outlasts the 0.5 s float tween, so the score text finishes rising.
     /// </summary>
-    IEnumerator DestroyScore(GameObject scoreTxt)
+    IEnumerator DestroyScore(GameObject floatingScore)
     {
 
         yield return new WaitForSeconds(0);
 
-        Destroy(scoreTxt, 0.6f);
+        Destroy(floatingScore, 0.6f);
 
     }
     /// <summary>
@@ -1360,7 +1358,7 @@ public class NewUIManager2 : MonoBehaviour
     {
         FreePanel.SetActive(false);
 
-        AbledObject(PlayingBg, GameRoot);
+        EnableBoard(PlayingBg, GameRoot);
 
 
 
@@ -1415,7 +1413,7 @@ public class NewUIManager2 : MonoBehaviour
 
         FreePanel.SetActive(false);
 
-        AbledObject(PlayingBg, GameRoot);
+        EnableBoard(PlayingBg, GameRoot);
 
         // PressPutoff passes UIArr index 10, so that sprite marks the remove panel. Any other
         // sprite is treated as refresh. Totals are rewritten unchanged.
@@ -1453,7 +1451,7 @@ public class NewUIManager2 : MonoBehaviour
     {
         FreePanel.SetActive(false);
 
-        AbledObject(PlayingBg, GameRoot);
+        EnableBoard(PlayingBg, GameRoot);
 
         // Adds 9 remove uses to the shared total and saves it.
         GlobalParameter.Instance.TotalPutProp = 9 + GlobalParameter.Instance.TotalPutProp;
@@ -1466,7 +1464,7 @@ public class NewUIManager2 : MonoBehaviour
     {
         FreePanel.SetActive(false);
 
-        AbledObject(PlayingBg, GameRoot);
+        EnableBoard(PlayingBg, GameRoot);
 
             // Adds 9 refresh uses to the shared total and saves it.
             GlobalParameter.Instance.TotalFreashprop = 9 + GlobalParameter.Instance.TotalFreashprop;

@@ -160,7 +160,7 @@ public class NewUIManager3 : MonoBehaviour {
 		// reloaded scene does not repeat this branch.
 		if (PlayerPrefs.HasKey ("Death3")&&PlayerPrefs.GetInt("Death3") == 1){
 			PlayerPrefs.SetInt ("Death3", 0);
-			EnabledObject (PlayingBg, GameRoot);
+			DisableBoard (PlayingBg, GameRoot);
 			PlayerPrefs.SetInt ("SaveModel3Panel", 0);
 			PlayerPrefs.SetInt ("InitPanel3", 0);
 			GlobalParameter.Instance.CheckInitModel3 = false;
@@ -264,11 +264,11 @@ public class NewUIManager3 : MonoBehaviour {
 			FreePanel.transform.GetChild (2).transform.GetChild (2).gameObject.SetActive (true);
 			FreePanel.transform.GetChild (2).transform.GetChild (3).gameObject.SetActive (false);
 
-			int seconds = 300-(ScriptHelper.GetSecFrom2017()-PlayerPrefs.GetInt("VideoTimeAboutFreash"));
-			int minute=seconds/60;
-			int seconde=seconds%60;
+			int secondsLeft = 300-(ScriptHelper.GetSecFrom2017()-PlayerPrefs.GetInt("VideoTimeAboutFreash"));
+			int minLeft=secondsLeft/60;
+			int secLeft=secondsLeft%60;
 
-			WatchPropVideoCountTxt.text = string.Format("{0:D2}:{1:d2}",minute,seconde);
+			WatchPropVideoCountTxt.text = string.Format("{0:D2}:{1:d2}",minLeft,secLeft);
 
 			// Mirrored from prefs so that ReturnStart and OnApplicationQuit write the same
 			// timestamp back.
@@ -312,7 +312,7 @@ public class NewUIManager3 : MonoBehaviour {
 
 		ReStartPanel.SetActive (true);
 
-		EnabledObject (PlayingBg,GameRoot);
+		DisableBoard (PlayingBg,GameRoot);
 	}
 
 	/// <summary>
@@ -342,7 +342,7 @@ public class NewUIManager3 : MonoBehaviour {
 
 	public void PressNotNewGameBtn() {
 		ReStartPanel.SetActive (false);
-		AbledObject (PlayingBg,GameRoot);
+		EnableBoard (PlayingBg,GameRoot);
 	}
 
 	public void PressPutoff() { 
@@ -367,7 +367,7 @@ public class NewUIManager3 : MonoBehaviour {
 			ToolPanel.SetActive (false);
 			GlobalParameter.Instance.CanPress3 = false;
 			PlayingBg.GetComponent<BoxCollider2D> ().enabled = false;
-			AbledObject (PlayingBg, GameRoot);
+			EnableBoard (PlayingBg, GameRoot);
 			// The click sound plays only while the parent AudioSource is enabled, following the
 			// sound toggle.
 			if (gameObject.GetComponentInParent<AudioSource> ().enabled) {
@@ -378,7 +378,7 @@ public class NewUIManager3 : MonoBehaviour {
 			// Clones are built only for a full 25-cell board.
 			if (Column3.Instance.ChessArray != null && Column3.Instance.ChessArray.Length == 25) {
 				for (int i = 0; i < Column3.Instance.ChessArray.Length; i++) {
-					GameObject obj = Instantiate (Column3.Instance.ChessArray [i], Column3.Instance.ChessArray[i].transform.position, Quaternion.identity) as GameObject;
+					GameObject obj = Instantiate (Column3.Instance.ChessArray [i], Column3.Instance.ChessArray[i].transform.position, Quaternion.identity);
 					obj.GetComponentInChildren<GUIText> ().text = Column3.Instance.ChessArray [i].GetComponentInChildren<GUIText> ().text;
 					obj.GetComponent<SpriteRenderer> ().sprite = Column3.Instance.ChessArray [i].GetComponent<SpriteRenderer> ().sprite;
 					obj.GetComponentInChildren<GUIText> ().fontSize = Column3.Instance.ChessArray [i].GetComponentInChildren<GUIText> ().fontSize;
@@ -402,7 +402,7 @@ public class NewUIManager3 : MonoBehaviour {
 			GlobalParameter.Instance.CanPress3 = false;
 			ToolPanel.SetActive (false);
 			pressputoffBtn = true;
-			AbledObject (PlayingBg, GameRoot);
+			EnableBoard (PlayingBg, GameRoot);
 		}
 	}
 
@@ -413,19 +413,19 @@ public class NewUIManager3 : MonoBehaviour {
 
 	public void PressNotUseToolBtn() {
 		ToolPanel.SetActive (false);
-		AbledObject (PlayingBg,GameRoot);
+		EnableBoard (PlayingBg,GameRoot);
 	}
 
 	public void PressCloseHelp() {
 		TeachController.SetActive(false);
-		AbledObject (PlayingBg,GameRoot);
+		EnableBoard (PlayingBg,GameRoot);
 		ShowTeach = false;
 	}
 
 	public void PressHelp() {
 		ScriptHelper.Banner1 ();
 		TeachController.SetActive(true);
-		EnabledObject (PlayingBg, GameRoot);
+		DisableBoard (PlayingBg, GameRoot);
 		ShowTeach = true;
 	}
 
@@ -460,39 +460,39 @@ public class NewUIManager3 : MonoBehaviour {
 
 	public void PressWatchToFreeBtn() {
 		//获得video
-		VideoAD.instance.SetRewardCallback (new VideoCallback (ADshowToGetProp));
+		VideoAD.instance.SetRewardCallback (ADshowToGetProp);
 		VideoAD.instance.ShowADVideo ();
 	}
 
 	public void PressNotUseFreeBtn() {
 		FreePanel.SetActive(false);
-		AbledObject (PlayingBg,GameRoot);
+		EnableBoard (PlayingBg,GameRoot);
 	}
 
 	//功能函数
 	#endregion
 
-	void EnabledObject(GameObject obj1,GameObject obj2) {
-		if (obj1.GetComponent<BoxCollider2D> ().enabled) {
-			obj1.GetComponent<BoxCollider2D> ().enabled = false;
+	void DisableBoard(GameObject board,GameObject gameRoot) {
+		if (board.GetComponent<BoxCollider2D> ().enabled) {
+			board.GetComponent<BoxCollider2D> ().enabled = false;
 		}
-		if(obj1.GetComponent<CtrlManager3>().enabled) {
-			obj1.GetComponent<CtrlManager3> ().enabled = false;
+		if(board.GetComponent<CtrlManager3>().enabled) {
+			board.GetComponent<CtrlManager3> ().enabled = false;
 		}
-		if (obj2.activeSelf) {
-			obj2.SetActive (false);
+		if (gameRoot.activeSelf) {
+			gameRoot.SetActive (false);
 		}
 	}
 
-	void AbledObject(GameObject obj1, GameObject obj2) {
-		if (!obj1.GetComponent<BoxCollider2D> ().enabled) {
-			obj1.GetComponent<BoxCollider2D> ().enabled = true;
+	void EnableBoard(GameObject board, GameObject gameRoot) {
+		if (!board.GetComponent<BoxCollider2D> ().enabled) {
+			board.GetComponent<BoxCollider2D> ().enabled = true;
 		}
-		if(!obj1.GetComponent<CtrlManager3>().enabled) {
-			obj1.GetComponent<CtrlManager3> ().enabled = true;
+		if(!board.GetComponent<CtrlManager3>().enabled) {
+			board.GetComponent<CtrlManager3> ().enabled = true;
 		}
-		if (!obj2.activeSelf) {
-			obj2.SetActive (true);
+		if (!gameRoot.activeSelf) {
+			gameRoot.SetActive (true);
 		}
 	}
 
@@ -519,8 +519,7 @@ public class NewUIManager3 : MonoBehaviour {
 	IEnumerator Show(GameObject[] arr, List<GameObject> delete) {
 		yield return new WaitForSeconds (0.2f);
 
-		int[] randomArr = new int[25];
-		randomArr = ScriptHelper.randomNumber ();
+		int[] randomArr = ScriptHelper.randomNumber ();
 		// Clone i takes the content of cell randomArr[i]. The originals are still unchanged here,
 		// so every cell value is read before any is overwritten.
 		for (int i = 0; i < delete.Count; i++) {
@@ -583,11 +582,9 @@ public class NewUIManager3 : MonoBehaviour {
 	int RandomAssing() {
 		int rand=UnityEngine.Random.Range(0,10000);
 		if (rand >= 0 && rand <= 3333) {
-			int assignarr2 = ScriptHelper.returnValue(Column3.Instance.ChessArray,1,2);
-			return assignarr2;
+			return ScriptHelper.returnValue(Column3.Instance.ChessArray,1,2);
 		}else if(rand >= 3334 && rand <= 6666){
-			int assignarr1 = ScriptHelper.returnValue(Column3.Instance.ChessArray,1,2);
-			return assignarr1;
+			return ScriptHelper.returnValue(Column3.Instance.ChessArray,1,2);
 		} else {
 			return 3;
 		}
@@ -642,7 +639,7 @@ public class NewUIManager3 : MonoBehaviour {
 	//视频观看成功回调
 	void ADshowToGetProp() {
 		FreePanel.SetActive (false);
-		AbledObject (PlayingBg,GameRoot);
+		EnableBoard (PlayingBg,GameRoot);
 		if (checkbuy == 2) {
 			GlobalParameter.Instance.TotalFreashprop =  2+ GlobalParameter.Instance.TotalFreashprop;
 			PlayerPrefs.SetInt ("TotalFreash", GlobalParameter.Instance.TotalFreashprop);
@@ -666,7 +663,7 @@ public class NewUIManager3 : MonoBehaviour {
 	//视频观看未成功回调
 	void ADnotshowToGetProp() {
 		FreePanel.SetActive (false);
-		AbledObject (PlayingBg,GameRoot);
+		EnableBoard (PlayingBg,GameRoot);
 		// Picks the prop by the panel icon. Index 10 of UIArr is the icon that PressPutoff passes,
 		// so a match means putoff.
 		if (ToolOnFreePanel2.GetComponent<Image> ().sprite == ResourcesManager.GetImageByFileName (UIArr, 10)) {
@@ -689,7 +686,7 @@ public class NewUIManager3 : MonoBehaviour {
 	/// </summary>
 	public void BuyPropOfput() {
 		FreePanel.SetActive (false);
-		AbledObject (PlayingBg,GameRoot);
+		EnableBoard (PlayingBg,GameRoot);
 		GlobalParameter.Instance.TotalPutProp =9+ GlobalParameter.Instance.TotalPutProp;
 		PlayerPrefs.SetInt ("TotalPut", GlobalParameter.Instance.TotalPutProp);
 		putoffNumTxt.text = GlobalParameter.Instance.TotalPutProp.ToString ();
@@ -700,7 +697,7 @@ public class NewUIManager3 : MonoBehaviour {
 	/// </summary>
 	public void BuyPropOfRefreash() {
 		FreePanel.SetActive (false);
-		AbledObject (PlayingBg,GameRoot);
+		EnableBoard (PlayingBg,GameRoot);
 		GlobalParameter.Instance.TotalFreashprop = 9+GlobalParameter.Instance.TotalFreashprop;
 		PlayerPrefs.SetInt ("TotalFreash", GlobalParameter.Instance.TotalFreashprop);
 		RefreashNumTxt.text = GlobalParameter.Instance.TotalFreashprop.ToString ();

@@ -4,7 +4,7 @@ using System;
 using LitJson;
 
 /// <summary>
-/// One column of the mode-one board. Each instance spawns intRowNum tiles at x = CurrentRowNumber *
+/// One column of the mode-one board. Each instance spawns intRowNum tiles at x = ColumnNumber *
 /// ColSpace, so column 3 sits at 2.4 with the default 0.8 spacing.
 /// </summary>
 public class Column1 : MonoBehaviour
@@ -17,7 +17,7 @@ public class Column1 : MonoBehaviour
     /// Stays -999 until the manager sets it. AddComponent runs Awake at once but Start only later,
     /// so a value assigned right after AddComponent is in place before any tile is spawned.
     /// </summary>
-    internal int CurrentRowNumber = -999;
+    internal int ColumnNumber = -999;
 
     internal GameObject[] ChessArray;
     void Awake()
@@ -50,7 +50,7 @@ public class Column1 : MonoBehaviour
                     GameObject prefab = GameManager1.Instance.Prefab;
                     // Restored tiles go straight to their final row, y = -i * RowSpace, with no
                     // drop animation; row 3 lands at -2.4.
-                    GameObject obj = (GameObject)Instantiate(prefab, new Vector3((CurrentRowNumber) * GameManager1.Instance.ColSpace, -i * GameManager1.Instance.RowSpace, prefab.transform.position.z), Quaternion.identity);
+                    GameObject obj = Instantiate(prefab, new Vector3((ColumnNumber) * GameManager1.Instance.ColSpace, -i * GameManager1.Instance.RowSpace, prefab.transform.position.z), Quaternion.identity);
                     obj.transform.SetParent(transform, false);
                         obj.transform.localScale = new Vector3(GameManager1.Instance.PrefabScale, GameManager1.Instance.PrefabScale, GameManager1.Instance.PrefabScale);
 
@@ -67,9 +67,9 @@ public class Column1 : MonoBehaviour
 
             
                    // Health comes from its own key; a missing key gives 0.
-                   CtrlManager1.Instance.i = PlayerPrefs.GetInt("Model1Health");
-                    publicScrpit.ScriptHelper.HealImgShow(CtrlManager1.Instance.i, NewUIManager1.Instance.Health);
-                    Debug.Log("--load panel,the health is : " + CtrlManager1.Instance.i);
+                   CtrlManager1.Instance.health = PlayerPrefs.GetInt("Model1Health");
+                    publicScrpit.ScriptHelper.HealImgShow(CtrlManager1.Instance.health, NewUIManager1.Instance.Health);
+                    Debug.Log("--load panel,the health is : " + CtrlManager1.Instance.health);
                 
                     publicScrpit.ScriptHelper.LoadingMap(NewUIManager1.Instance.scoreTxt, NewUIManager1.Instance.BestScoreTxt, "Model1Score", "Model1BestScore");    
          
@@ -232,7 +232,7 @@ public class Column1 : MonoBehaviour
             GameObject prefab = GameManager1.Instance.Prefab;
             // chessLength / 2 is integer division giving 2, so with RowSpace 0.8 the tile starts
             // at y = -1.2 before dropping.
-            GameObject obj = (GameObject)Instantiate(prefab, new Vector3((CurrentRowNumber) * GameManager1.Instance.ColSpace, GameManager1.Instance.RowSpace - GameManager1.Instance.chessLength / 2, prefab.transform.position.z), Quaternion.identity);
+            GameObject obj = Instantiate(prefab, new Vector3((ColumnNumber) * GameManager1.Instance.ColSpace, GameManager1.Instance.RowSpace - GameManager1.Instance.chessLength / 2, prefab.transform.position.z), Quaternion.identity);
             obj.transform.SetParent(transform, false);
                 obj.transform.localScale = new Vector3(GameManager1.Instance.PrefabScale, GameManager1.Instance.PrefabScale, GameManager1.Instance.PrefabScale);
 

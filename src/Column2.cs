@@ -13,7 +13,7 @@ public class Column2 : MonoBehaviour
     public static Column2 Instance;
 
     internal Sprite[] ChessBG;
-    internal int CurrentRowNumber = -999;
+    internal int ColumnNumber = -999;
 
     /// <summary>
     /// Replaced by FindGameObjectsWithTag in Start or IniPanel.
@@ -42,7 +42,7 @@ public class Column2 : MonoBehaviour
             {
                 GameObject prefab = GameManager2.Instance.Prefab;
                 // Restored tiles go straight to their final row with no drop animation.
-                GameObject obj = (GameObject)Instantiate(prefab, new Vector3((CurrentRowNumber) * GameManager2.Instance.ColSpace, -i * GameManager2.Instance.RowSpace, prefab.transform.position.z), Quaternion.identity);
+                GameObject obj = Instantiate(prefab, new Vector3((ColumnNumber) * GameManager2.Instance.ColSpace, -i * GameManager2.Instance.RowSpace, prefab.transform.position.z), Quaternion.identity);
                 obj.transform.SetParent(transform, false);
                     obj.transform.localScale = new Vector3(GameManager2.Instance.PrefabScale, GameManager2.Instance.PrefabScale, GameManager2.Instance.PrefabScale);
 
@@ -80,7 +80,7 @@ public class Column2 : MonoBehaviour
             GameObject prefab = GameManager2.Instance.Prefab;
             // chessLength / 2 is integer 2, so each tile starts at y = RowSpace - 2, which is -1.2
             // with the defaults.
-            GameObject obj = (GameObject)Instantiate(prefab, new Vector3((CurrentRowNumber) * GameManager2.Instance.ColSpace, GameManager2.Instance.RowSpace - GameManager2.Instance.chessLength / 2, prefab.transform.position.z), Quaternion.identity);
+            GameObject obj = Instantiate(prefab, new Vector3((ColumnNumber) * GameManager2.Instance.ColSpace, GameManager2.Instance.RowSpace - GameManager2.Instance.chessLength / 2, prefab.transform.position.z), Quaternion.identity);
             obj.transform.SetParent(transform, false);
                 obj.transform.localScale = new Vector3(GameManager2.Instance.PrefabScale, GameManager2.Instance.PrefabScale, GameManager2.Instance.PrefabScale);
 

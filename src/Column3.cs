@@ -20,7 +20,7 @@ public class Column3 : MonoBehaviour
 	/// <summary>
 	/// Stays -999 until ColumnManager3 sets the column index. Tiles use it as their x step.
 	/// </summary>
-	internal int CurrentRowNumber = -999;
+	internal int ColumnNumber = -999;
 
 
 
@@ -46,10 +46,9 @@ public class Column3 : MonoBehaviour
 
 			for (int i = 0; i < 5; i++) {
 				//1.Instantiat game object 实例化预设体
-				GameObject PrefabChild = GameManager3.Instance.Prefab;
 				// x comes from the column index and y steps downward by row. For example, column
 				// 2, row 3 sits at (1.6, -2.4) with the default spacing.
-				GameObject go = Instantiate (PrefabChild, new Vector3 (CurrentRowNumber * GameManager3.Instance.ColSpace, -i * GameManager3.Instance.RowSpace, 0), Quaternion.identity) as GameObject;
+				GameObject go = Instantiate (GameManager3.Instance.Prefab, new Vector3 (ColumnNumber * GameManager3.Instance.ColSpace, -i * GameManager3.Instance.RowSpace, 0), Quaternion.identity);
 
 				//2.设置child父对象
 				go.transform.SetParent (transform, false);
@@ -128,8 +127,7 @@ public class Column3 : MonoBehaviour
 		
 		for (int i = 0; i < 5; i++) {
 			//1.Instantiat game object 实例化预设体
-			GameObject PrefabChild = GameManager3.Instance.Prefab;
-			GameObject go = Instantiate (PrefabChild, new Vector3 (CurrentRowNumber * GameManager3.Instance.ColSpace, -i * GameManager3.Instance.RowSpace, 0), Quaternion.identity) as GameObject;
+			GameObject go = Instantiate (GameManager3.Instance.Prefab, new Vector3 (ColumnNumber * GameManager3.Instance.ColSpace, -i * GameManager3.Instance.RowSpace, 0), Quaternion.identity);
 
 			//2.设置child父对象
 			go.transform.SetParent (transform, false);

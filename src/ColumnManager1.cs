@@ -36,7 +36,7 @@ public class ColumnManager1 : MonoBehaviour
                 colArray[i] = column.AddComponent<Column1>();
                 column.transform.SetParent(transform, false);
                 column.name = i.ToString();
-                colArray[i].CurrentRowNumber = i;
+                colArray[i].ColumnNumber = i;
             }
         }
 
@@ -57,15 +57,15 @@ public class ColumnManager1 : MonoBehaviour
         }
     }
     /// <summary>
-    /// CurrentRowNumber is set after AddComponent but before the new column's Start places tiles.
+    /// ColumnNumber is set after AddComponent but before the new column's Start places tiles.
     /// </summary>
     IEnumerator freash(int col, float delaytime)
     {
         yield return new WaitForSeconds(delaytime);
-        GameObject chessObj = new GameObject();
-        colArray[col] = chessObj.AddComponent<Column1>();
-        chessObj.transform.SetParent(transform, false);
-        chessObj.name = col.ToString();
-        colArray[col].CurrentRowNumber = col;
+        GameObject column = new GameObject();
+        colArray[col] = column.AddComponent<Column1>();
+        column.transform.SetParent(transform, false);
+        column.name = col.ToString();
+        colArray[col].ColumnNumber = col;
     }
 }

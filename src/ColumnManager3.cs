@@ -36,7 +36,7 @@ public class ColumnManager3 : MonoBehaviour
 			child.transform.localPosition = Vector3.zero;
 			// This is set right after AddComponent, before the column's Start runs, so its tiles
 			// are placed at this x.
-			colArray [i].CurrentRowNumber = i;
+			colArray [i].ColumnNumber = i;
 		}
 	}
 

@@ -25,7 +25,7 @@ public class CtrlManager1 : MonoBehaviour {
 	/// <summary>
 	/// Health count; 5 is full.
 	/// </summary>
-	internal int i=5;
+	internal int health=5;
 
 	void Awake(){
 		Instance = this;
@@ -41,18 +41,18 @@ public class CtrlManager1 : MonoBehaviour {
 			if(PlayerPrefs.GetInt("SaveModel1Panel")==1&&PlayerPrefs.GetInt("ToggleModel1")==1&&PlayerPrefs.GetInt("Death1")==0&&Column1.Instance.ChessArray!=null&&Column1.Instance.ChessArray.Length==25){
 				Saving.LoadingPanel1or2("panel1.json",Column1.Instance.ChessArray,ChessBG);
 				ScriptHelper.LoadingMap(NewUIManager1.Instance.scoreTxt,NewUIManager1.Instance.BestScoreTxt,"Model1Score","Model1BestScore");
-				i=PlayerPrefs.GetInt("Model1Health");
-				ScriptHelper.HealImgShow(i,NewUIManager1.Instance.Health);
+				health=PlayerPrefs.GetInt("Model1Health");
+				ScriptHelper.HealImgShow(health,NewUIManager1.Instance.Health);
 				int time=PlayerPrefs.GetInt("LerpTime");
 				GlobalParameter.Instance.ToggleModel1 =0;
 				PlayerPrefs.SetInt("ToggleModel1", GlobalParameter.Instance.ToggleModel1);
 				// With health left, the restored board is rescanned for groups.
-				if(i>0){
+				if(health>0){
 					Invoke("ScanPanelAuto",0.5f);
 				}
 				// At zero health with StayRevive set, input stays off and the watch panel counts
 				// down once per second.
-				if(i==0 && PlayerPrefs.GetInt("StayRevive")==1){
+				if(health==0 && PlayerPrefs.GetInt("StayRevive")==1){
 					transform.GetComponent<BoxCollider2D>().enabled=false;
 					NewUIManager1.Instance.WatchPanel.SetActive(true);
 					InvokeRepeating("CountDown", 1, 1);
@@ -81,7 +81,7 @@ public class CtrlManager1 : MonoBehaviour {
 			PlayerPrefs.SetInt("Model1PutoffCount", GlobalParameter.Instance.PropPutoffofModel1);
 			NewUIManager1.Instance.putoffNumTxt.text =PlayerPrefs.GetInt("TotalPut").ToString();
 			NewUIManager1.Instance.str3=PlayerPrefs.GetInt("Model1PutoffCount").ToString();
-			GlobalParameter.Instance.Model1Health=i;
+			GlobalParameter.Instance.Model1Health=health;
 			PlayerPrefs.SetInt("Model1Health",GlobalParameter.Instance.Model1Health);
 			PlayerPrefs.SetInt("Model1WatchCount", GlobalParameter.Instance.WatchCount);
 			PlayerPrefs.SetInt("Model1WatchNum", GlobalParameter.Instance.WatchNum);
@@ -90,7 +90,7 @@ public class CtrlManager1 : MonoBehaviour {
 		}
 
 		//when the load operation was finish, cancel the invokerepeate method.
-		if(PlayerPrefs.GetInt("StayRevive")==0 && i==5){
+		if(PlayerPrefs.GetInt("StayRevive")==0 && health==5){
 			CancelInvoke("CountDown");	
 		}
 
@@ -124,15 +124,15 @@ public class CtrlManager1 : MonoBehaviour {
 		// A hit needs both x and y within chessLength*PrefabScale/6 of a tile's position. With
 		// chessLength 3 and PrefabScale 1 that is 0.5 either way. Returns -1 when no tile matches,
 		// for example between tiles. Only positions are compared, so hidden tiles still count.
-		float chessPosX=clickPos.x;
-		float chessPosY=clickPos.y;
+		float clickX=clickPos.x;
+		float clickY=clickPos.y;
 		for(int i=0;i<Column1.Instance.ChessArray.Length;i++){
-			Vector3 tempPos=Column1.Instance.ChessArray[i].transform.position;
-			float tempPosX=tempPos.x;
-			float tempPosY=tempPos.y;
+			Vector3 tilePos=Column1.Instance.ChessArray[i].transform.position;
+			float tileX=tilePos.x;
+			float tileY=tilePos.y;
 			
-			if(Mathf.Abs(chessPosX-tempPosX)<(GameManager1.Instance.chessLength*GameManager1.Instance.PrefabScale/6)&&
-			   Mathf.Abs(chessPosY-tempPosY)<(GameManager1.Instance.chessLength*GameManager1.Instance.PrefabScale/6)){
+			if(Mathf.Abs(clickX-tileX)<(GameManager1.Instance.chessLength*GameManager1.Instance.PrefabScale/6)&&
+			   Mathf.Abs(clickY-tileY)<(GameManager1.Instance.chessLength*GameManager1.Instance.PrefabScale/6)){
 				return i;
 			}
 		}
@@ -181,16 +181,16 @@ public class CtrlManager1 : MonoBehaviour {
 	void SortList(List<GameObject> sortList){
 		for(int j=0;j<sortList.Count;j++){
 			for(int i=j+1;i<sortList.Count;i++){
-				RowColumn thisob=ChessRowCol(CheckChessIndex(sortList[j].transform.position));
-				RowColumn temmp=ChessRowCol(CheckChessIndex(sortList[i].transform.position));
-				if(temmp.row<thisob.row){
-					GameObject thisOb=sortList[i];
+				RowColumn earlierCell=ChessRowCol(CheckChessIndex(sortList[j].transform.position));
+				RowColumn laterCell=ChessRowCol(CheckChessIndex(sortList[i].transform.position));
+				if(laterCell.row<earlierCell.row){
+					GameObject swapped=sortList[i];
 					sortList[i]=sortList[j];
-					sortList[j]=thisOb;
-				}else if(temmp.row==thisob.row&&temmp.column<thisob.column){
-					GameObject thistOb=sortList[i];
+					sortList[j]=swapped;
+				}else if(laterCell.row==earlierCell.row&&laterCell.column<earlierCell.column){
+					GameObject swapped=sortList[i];
 					sortList[i]=sortList[j];
-					sortList[j]=thistOb;
+					sortList[j]=swapped;
 				}	
 			}
 		}
@@ -212,28 +212,28 @@ public class CtrlManager1 : MonoBehaviour {
 				NewUIManager1.Instance.EffectAudio.Play();
 			}
 			//when the click is invaild, this action will case a health lost operation.
-			if(i>0){
-				int tempnum=i-=1;
-				NewUIManager1.Instance.Health[tempnum].color=new Color(0.68f,0.75f,0.76f,1);
-				if(tempnum<=3){
-					for(int tt=0;tt<tempnum;tt++){
+			if(health>0){
+				int healthLeft=health-=1;
+				NewUIManager1.Instance.Health[healthLeft].color=new Color(0.68f,0.75f,0.76f,1);
+				if(healthLeft<=3){
+					for(int tt=0;tt<healthLeft;tt++){
 						NewUIManager1.Instance.Health[tt].color=new Color(0.81f,0.8f,0.46f,1);
 					}
-					for(int ff=tempnum;ff<NewUIManager1.Instance.Health.Length;ff++){
+					for(int ff=healthLeft;ff<NewUIManager1.Instance.Health.Length;ff++){
 						NewUIManager1.Instance.Health[ff].color=new Color(0.68f,0.75f,0.76f,1);
 					}
 				}
 					
-				if(tempnum==1){
-					for(int tt=0;tt<tempnum;tt++){
+				if(healthLeft==1){
+					for(int tt=0;tt<healthLeft;tt++){
 						NewUIManager1.Instance.Health[tt].color=new Color(0.95f,0.62f,0.47f,1);
 					}
-					for(int ff=tempnum;ff<NewUIManager1.Instance.Health.Length;ff++){
+					for(int ff=healthLeft;ff<NewUIManager1.Instance.Health.Length;ff++){
 						NewUIManager1.Instance.Health[ff].color=new Color(0.68f,0.75f,0.76f,1);
 					}
 				}
-				if(tempnum==0){
-					GlobalParameter.Instance.Model1Health=i;
+				if(healthLeft==0){
+					GlobalParameter.Instance.Model1Health=health;
 					PlayerPrefs.SetInt("Model1Health",GlobalParameter.Instance.Model1Health);
 					GlobalParameter.Instance.WatchCount=1;//monitor the watch count value when dead.
 					PlayerPrefs.SetInt("WatchCount", GlobalParameter.Instance.WatchCount);
@@ -247,7 +247,7 @@ public class CtrlManager1 : MonoBehaviour {
 			Saving.SavingPanel1or2(Column1.Instance.ChessArray,"panel1.json");
 			ScriptHelper.SavingMap(Column1.Instance.ChessArray,NewUIManager1.Instance.scoreTxt,NewUIManager1.Instance.BestScoreTxt,GlobalParameter.Instance.Model1Score,GlobalParameter.Instance.Model1BestScore,GlobalParameter.Instance.Model1MaxNum
 			                       ,"Model1Score","Model1BestScore","Model1MaxNum");
-			GlobalParameter.Instance.Model1Health=i;
+			GlobalParameter.Instance.Model1Health=health;
 			PlayerPrefs.SetInt("Model1Health",GlobalParameter.Instance.Model1Health);
 		}
 		m_gameSaveList.Clear();
@@ -287,15 +287,15 @@ public class CtrlManager1 : MonoBehaviour {
 					finish=true;
 
 					//when combo, add the health.
-					if(i<5 && i>-1&&!checkHealth){
-						i+=1;
-						if(i>=2){
-							for(int tt=0;tt<i;tt++){
+					if(health<5 && health>-1&&!checkHealth){
+						health+=1;
+						if(health>=2){
+							for(int tt=0;tt<health;tt++){
 								NewUIManager1.Instance.Health[tt].color=new Color(0.81f,0.8f,0.46f,1);
 							}
 						}
-						if(i>=4){
-							for(int tt=0;tt<i;tt++){
+						if(health>=4){
+							for(int tt=0;tt<health;tt++){
 								NewUIManager1.Instance.Health[tt].color=new Color(0.55f,0.78f,0.29f,1);
 							}
 						}
@@ -317,7 +317,7 @@ public class CtrlManager1 : MonoBehaviour {
 		ScriptHelper.SavingMap(Column1.Instance.ChessArray,NewUIManager1.Instance.scoreTxt,NewUIManager1.Instance.BestScoreTxt,GlobalParameter.Instance.Model1Score,GlobalParameter.Instance.Model1BestScore,GlobalParameter.Instance.Model1MaxNum
 		                       ,"Model1Score","Model1BestScore","Model1MaxNum");
 		Leaderboard.instance.ReportScore(PlayerPrefs.GetInt("Model1BestScore"),"LEADERBOARD_ID_PLACEHOLDER");
-		GlobalParameter.Instance.Model1Health=i;
+		GlobalParameter.Instance.Model1Health=health;
 		PlayerPrefs.SetInt("Model1Health",GlobalParameter.Instance.Model1Health);
 	}
 
@@ -357,8 +357,8 @@ public class CtrlManager1 : MonoBehaviour {
 				}
 			}
 		}
-		int tempnum=column*5+(row-1);
-		if((row>0&&((lastrow!=row-1||lastcolumn!=column)&&Column1.Instance.ChessArray[column*5+row-1]!=null))||tempnum==0){
+		int aboveIndex=column*5+(row-1);
+		if((row>0&&((lastrow!=row-1||lastcolumn!=column)&&Column1.Instance.ChessArray[column*5+row-1]!=null))||aboveIndex==0){
 			if(Column1.Instance.ChessArray[column*5+row-1].GetComponentInChildren<GUIText>().text==Column1.Instance.ChessArray[column*5+row].GetComponentInChildren<GUIText>().text){
 				if(arr.IndexOf(Column1.Instance.ChessArray[column*5+row])==-1){
 					arr.Add(Column1.Instance.ChessArray[column*5+row]);
@@ -367,8 +367,8 @@ public class CtrlManager1 : MonoBehaviour {
 				needCancel=true;
 			}
 		}
-		int tempnum2=((column-1)*5+row);
-		if((column>0&&((lastrow!=row||lastcolumn!=column-1)&&Column1.Instance.ChessArray[(column-1)*5+row]!=null))||tempnum2==0){
+		int leftIndex=((column-1)*5+row);
+		if((column>0&&((lastrow!=row||lastcolumn!=column-1)&&Column1.Instance.ChessArray[(column-1)*5+row]!=null))||leftIndex==0){
 			if(Column1.Instance.ChessArray[(column-1)*5+row].GetComponentInChildren<GUIText>().text==Column1.Instance.ChessArray[column*5+row].GetComponentInChildren<GUIText>().text){
 				if(arr.IndexOf(Column1.Instance.ChessArray[column*5+row])==-1){
 					arr.Add(Column1.Instance.ChessArray[column*5+row]);
@@ -776,7 +776,7 @@ public class CtrlManager1 : MonoBehaviour {
 			PlayerPrefs.SetInt("Model1Score", GlobalParameter.Instance.Model1Score);
 			GlobalParameter.Instance.Model1BestScore=int.Parse(NewUIManager1.Instance.BestScoreTxt.text);
 			PlayerPrefs.SetInt("Model1BestScore",GlobalParameter.Instance.Model1BestScore);
-			GlobalParameter.Instance.Model1Health=i;
+			GlobalParameter.Instance.Model1Health=health;
 			PlayerPrefs.SetInt("Model1Health",GlobalParameter.Instance.Model1Health);
 		}
 	}

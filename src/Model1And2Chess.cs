@@ -16,9 +16,9 @@ public class Model1And2Chess : MonoBehaviour {
 	/// Tween completion callback. It destroys the tile, then raises itweencallback so code waiting
 	/// on the tween can continue.
 	/// </summary>
-	private void Complete(GameObject chessindex)
+	private void Complete(GameObject fadedCopy)
 	{
-		Destroy(chessindex);
+		Destroy(fadedCopy);
 
 
 

@@ -16,8 +16,8 @@ public class Model3Chess : MonoBehaviour
 	/// </summary>
 	public static Model3Chess instance;
 	internal Sprite[] ChessBG;
-	private int x=0;
-	private float y=0;
+	private int growFontSize=0;
+	private float growScale=0;
 	private void Awake(){
 		instance = this;
 		ChessBG = Resources.LoadAll<Sprite> ("Sprites/MyAtlas/ChessAtlas");  //加载图片
@@ -27,16 +27,16 @@ public class Model3Chess : MonoBehaviour
 	/// by 0.3 until it reaches 1.5.
 	/// </summary>
 	void Update(){
-		if (x < 80) {
+		if (growFontSize < 80) {
 			
-				x += 16;
-				transform.GetComponentInChildren<GUIText> ().fontSize = x;
+				growFontSize += 16;
+				transform.GetComponentInChildren<GUIText> ().fontSize = growFontSize;
 			
 		}
-		if (y < 1.5f) {
-			y += 0.3f;
+		if (growScale < 1.5f) {
+			growScale += 0.3f;
 
-			transform.transform.localScale = new Vector3 (y, y, 0.5f);
+			transform.transform.localScale = new Vector3 (growScale, growScale, 0.5f);
 
 		}
 	}

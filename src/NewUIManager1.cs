@@ -383,7 +383,7 @@ public class NewUIManager1 : MonoBehaviour
         // through CtrlManager1.CountDown, from the count the scene started with. StayRevive 1
         // marks the wait, so this runs once per death; when the scene is reopened during the wait,
         // CtrlManager1's own resume branch opens the panel and starts the count instead.
-        if (CtrlManager1.Instance.i == 0 && PlayerPrefs.GetInt("StayRevive") == 0)
+        if (CtrlManager1.Instance.health == 0 && PlayerPrefs.GetInt("StayRevive") == 0)
         {
 
             GlobalParameter.Instance.stayrevive = 1;
@@ -936,11 +936,11 @@ public class NewUIManager1 : MonoBehaviour
     void ADshowToRevive()
     {
 
-        CtrlManager1.Instance.i = 5;
+        CtrlManager1.Instance.health = 5;
 
-        ScriptHelper.HealImgShow(CtrlManager1.Instance.i, Health);
+        ScriptHelper.HealImgShow(CtrlManager1.Instance.health, Health);
 
-        GlobalParameter.Instance.Model1Health = CtrlManager1.Instance.i;
+        GlobalParameter.Instance.Model1Health = CtrlManager1.Instance.health;
 
         PlayerPrefs.SetInt("Model1Health", GlobalParameter.Instance.Model1Health);
 

@@ -184,20 +184,20 @@ public class CtrlManager2 : MonoBehaviour
         // Index = column * 5 + row, so column = index / 5 and row = index % 5. Index 13 gives
         // column 2, row 3. An index outside 0 to 24, such as the -1 from CheckChessIndex, leaves
         // both at 0.
-        RowColumn m_Vector = new RowColumn(0, 0);
+        RowColumn colRow = new RowColumn(0, 0);
         for (i = 0; i < 5; i++)
         {
             for (j = 0; j < 5; j++)
             {
                 if (chessindex == i * 5 + j)
                 {
-                    m_Vector.column = i;
-                    m_Vector.row = j;
+                    colRow.column = i;
+                    colRow.row = j;
                     break;
                 }
             }
         }
-        return m_Vector;
+        return colRow;
     }
     /// <summary>
     /// 获取方块值
@@ -420,54 +420,54 @@ public class CtrlManager2 : MonoBehaviour
         {
             if (!Column2.Instance.ChessArray[i].activeSelf)
             {
-                RowColumn Super = ChessColRow(CheckChessIndex(Column2.Instance.ChessArray[i].transform.position));
+                RowColumn hole = ChessColRow(CheckChessIndex(Column2.Instance.ChessArray[i].transform.position));
                 // Only tiles above the hole move. Each tile from the row just above the hole up to
                 // row 0 is hidden, and a copy of it slides one row down. With a hole at row 3,
                 // rows 2, 1 and 0 move to rows 3, 2 and 1, and the pass with j of -1 drops a new
                 // tile into row 0.
-                for (int j = Super.row - 1; j >= -1; j--)
+                for (int j = hole.row - 1; j >= -1; j--)
                 {
                     if (j != -1)
                     {
                         // Index column * 5 + row addresses a cell in this column. The copy starts
                         // at row j and lands on row j + 1, the cell below it.
-                        GameObject m_cloneMove = Instantiate(GameManager2.Instance.Prefab, Column2.Instance.ChessArray[((Super.column) * 5) + j].transform.position, Quaternion.identity);
+                        GameObject m_cloneMove = Instantiate(GameManager2.Instance.Prefab, Column2.Instance.ChessArray[((hole.column) * 5) + j].transform.position, Quaternion.identity);
                         m_cloneMove.transform.localScale = new Vector3(GameManager2.Instance.PrefabScale, GameManager2.Instance.PrefabScale, 0f);
                         publicScrpit.ScriptHelper.ChangeFontsize(m_cloneMove);
-                        m_cloneMove.GetComponentInChildren<GUIText>().text = Column2.Instance.ChessArray[((Super.column) * 5) + j].GetComponentInChildren<GUIText>().text;
+                        m_cloneMove.GetComponentInChildren<GUIText>().text = Column2.Instance.ChessArray[((hole.column) * 5) + j].GetComponentInChildren<GUIText>().text;
                         ChangeBgColor(m_cloneMove);
-                        Column2.Instance.ChessArray[((Super.column) * 5) + j].SetActive(false);
+                        Column2.Instance.ChessArray[((hole.column) * 5) + j].SetActive(false);
                         Action Oncomplete = () =>
                         {
                             // The landing cell is found from the copy's final position, so it is
                             // the row below where the copy started. That tile takes the copied
                             // value and is shown again.
-                            int Child = CheckChessIndex(m_cloneMove.transform.position);
-                            Column2.Instance.ChessArray[Child].GetComponentInChildren<GUIText>().text = m_cloneMove.GetComponentInChildren<GUIText>().text;
-                            publicScrpit.ScriptHelper.ChangeFontsize(Column2.Instance.ChessArray[Child]);
-                            ChangeBgColor(Column2.Instance.ChessArray[Child]);
-                            publicScrpit.ScriptHelper.LimitGUIFontsize(Column2.Instance.ChessArray[Child], Column2.Instance.ChessArray[Child].GetComponentInChildren<GUIText>().fontSize);
-                            Column2.Instance.ChessArray[Child].SetActive(true);
+                            int landingIndex = CheckChessIndex(m_cloneMove.transform.position);
+                            Column2.Instance.ChessArray[landingIndex].GetComponentInChildren<GUIText>().text = m_cloneMove.GetComponentInChildren<GUIText>().text;
+                            publicScrpit.ScriptHelper.ChangeFontsize(Column2.Instance.ChessArray[landingIndex]);
+                            ChangeBgColor(Column2.Instance.ChessArray[landingIndex]);
+                            publicScrpit.ScriptHelper.LimitGUIFontsize(Column2.Instance.ChessArray[landingIndex], Column2.Instance.ChessArray[landingIndex].GetComponentInChildren<GUIText>().fontSize);
+                            Column2.Instance.ChessArray[landingIndex].SetActive(true);
                             Destroy(m_cloneMove);
                         };
-                        LeanTween.move(m_cloneMove, Column2.Instance.ChessArray[((Super.column) * 5) + j + 1].transform.position, 0.1f).setOnComplete(Oncomplete);
+                        LeanTween.move(m_cloneMove, Column2.Instance.ChessArray[((hole.column) * 5) + j + 1].transform.position, 0.1f).setOnComplete(Oncomplete);
                     }
                     else
                     {
                         // The new tile starts half a chessLength above row 0 and falls into it.
                         // Row 0 gets NextChessNumber at once, before the slide ends.
-                        m_cloneNewChess = Instantiate(GameManager2.Instance.Prefab, new Vector3(Column2.Instance.ChessArray[((Super.column) * 5) + j + 1].transform.position.x, Column2.Instance.ChessArray[((Super.column) * 5) + j + 1].transform.position.y + GameManager2.Instance.chessLength / 2, 0f), Quaternion.identity);
+                        m_cloneNewChess = Instantiate(GameManager2.Instance.Prefab, new Vector3(Column2.Instance.ChessArray[((hole.column) * 5) + j + 1].transform.position.x, Column2.Instance.ChessArray[((hole.column) * 5) + j + 1].transform.position.y + GameManager2.Instance.chessLength / 2, 0f), Quaternion.identity);
                         m_cloneNewChess.transform.localScale = new Vector3(GameManager2.Instance.PrefabScale, GameManager2.Instance.PrefabScale, 0f);
                         m_cloneNewChess.GetComponentInChildren<GUIText>().text = NewUIManager2.Instance.NextChessNumber;
                         publicScrpit.ScriptHelper.ChangeFontsize(m_cloneNewChess);
                         int GUIFontSize = m_cloneNewChess.GetComponentInChildren<GUIText>().fontSize;
                         publicScrpit.ScriptHelper.LimitGUIFontsize(m_cloneNewChess, GUIFontSize);
                         ChangeBgColor(m_cloneNewChess);//更改方块对应的图片
-                        Column2.Instance.ChessArray[((Super.column) * 5) + j + 1].GetComponentInChildren<GUIText>().text = NewUIManager2.Instance.NextChessNumber;
-                        ChangeBgColor(Column2.Instance.ChessArray[((Super.column) * 5) + j + 1]);
+                        Column2.Instance.ChessArray[((hole.column) * 5) + j + 1].GetComponentInChildren<GUIText>().text = NewUIManager2.Instance.NextChessNumber;
+                        ChangeBgColor(Column2.Instance.ChessArray[((hole.column) * 5) + j + 1]);
 
                         Action Oncomplete = OncompleteAddNew;
-                        LeanTween.move(m_cloneNewChess, Column2.Instance.ChessArray[((Super.column) * 5) + j + 1].transform.position, 0.1f).setOnComplete(Oncomplete);
+                        LeanTween.move(m_cloneNewChess, Column2.Instance.ChessArray[((hole.column) * 5) + j + 1].transform.position, 0.1f).setOnComplete(Oncomplete);
                     }
                 }
             }
@@ -483,47 +483,47 @@ public class CtrlManager2 : MonoBehaviour
         {
             if (!Column2.Instance.ChessArray[i].activeSelf)
             {
-                RowColumn Super = ChessColRow(CheckChessIndex(Column2.Instance.ChessArray[i].transform.position));
-                for (int j = Super.row - 1; j >= -1; j--)
+                RowColumn hole = ChessColRow(CheckChessIndex(Column2.Instance.ChessArray[i].transform.position));
+                for (int j = hole.row - 1; j >= -1; j--)
                 {
                     if (j != -1)
                     {
-                        GameObject m_cloneMove = Instantiate(GameManager2.Instance.Prefab, Column2.Instance.ChessArray[((Super.column) * 5) + j].transform.position, Quaternion.identity);
+                        GameObject m_cloneMove = Instantiate(GameManager2.Instance.Prefab, Column2.Instance.ChessArray[((hole.column) * 5) + j].transform.position, Quaternion.identity);
                         m_cloneMove.transform.localScale = new Vector3(GameManager2.Instance.PrefabScale, GameManager2.Instance.PrefabScale, 0f);
                         publicScrpit.ScriptHelper.ChangeFontsize(m_cloneMove);
-                        m_cloneMove.GetComponentInChildren<GUIText>().text = Column2.Instance.ChessArray[((Super.column) * 5) + j].GetComponentInChildren<GUIText>().text;
+                        m_cloneMove.GetComponentInChildren<GUIText>().text = Column2.Instance.ChessArray[((hole.column) * 5) + j].GetComponentInChildren<GUIText>().text;
                         ChangeBgColor(m_cloneMove);
                         // Here the value moves into the lower cell as soon as the slide starts,
                         // and the completion callback writes it again.
-                        Column2.Instance.ChessArray[((Super.column) * 5) + (j + 1)].GetComponentInChildren<GUIText>().text = Column2.Instance.ChessArray[((Super.column) * 5) + j].GetComponentInChildren<GUIText>().text;
-                        ChangeBgColor(Column2.Instance.ChessArray[((Super.column) * 5) + (j + 1)]);
-                        Column2.Instance.ChessArray[((Super.column) * 5) + j].SetActive(false);
+                        Column2.Instance.ChessArray[((hole.column) * 5) + (j + 1)].GetComponentInChildren<GUIText>().text = Column2.Instance.ChessArray[((hole.column) * 5) + j].GetComponentInChildren<GUIText>().text;
+                        ChangeBgColor(Column2.Instance.ChessArray[((hole.column) * 5) + (j + 1)]);
+                        Column2.Instance.ChessArray[((hole.column) * 5) + j].SetActive(false);
                         Action Oncomplete = () =>
                         {
-                            int Child = CheckChessIndex(m_cloneMove.transform.position);
-                            Column2.Instance.ChessArray[Child].GetComponentInChildren<GUIText>().text = m_cloneMove.GetComponentInChildren<GUIText>().text;
-                            publicScrpit.ScriptHelper.ChangeFontsize(Column2.Instance.ChessArray[Child]);
-                            ChangeBgColor(Column2.Instance.ChessArray[Child]);
-                            publicScrpit.ScriptHelper.LimitGUIFontsize(Column2.Instance.ChessArray[Child], Column2.Instance.ChessArray[Child].GetComponentInChildren<GUIText>().fontSize);
-                            Column2.Instance.ChessArray[Child].SetActive(true);
+                            int landingIndex = CheckChessIndex(m_cloneMove.transform.position);
+                            Column2.Instance.ChessArray[landingIndex].GetComponentInChildren<GUIText>().text = m_cloneMove.GetComponentInChildren<GUIText>().text;
+                            publicScrpit.ScriptHelper.ChangeFontsize(Column2.Instance.ChessArray[landingIndex]);
+                            ChangeBgColor(Column2.Instance.ChessArray[landingIndex]);
+                            publicScrpit.ScriptHelper.LimitGUIFontsize(Column2.Instance.ChessArray[landingIndex], Column2.Instance.ChessArray[landingIndex].GetComponentInChildren<GUIText>().fontSize);
+                            Column2.Instance.ChessArray[landingIndex].SetActive(true);
                             Destroy(m_cloneMove);
                         };
-                        LeanTween.move(m_cloneMove, Column2.Instance.ChessArray[((Super.column) * 5) + (j + 1)].transform.position, 0.1f).setOnComplete(Oncomplete);
+                        LeanTween.move(m_cloneMove, Column2.Instance.ChessArray[((hole.column) * 5) + (j + 1)].transform.position, 0.1f).setOnComplete(Oncomplete);
                     }
                     else
                     {
-                        m_cloneNewChess = Instantiate(GameManager2.Instance.Prefab, new Vector3(Column2.Instance.ChessArray[((Super.column) * 5) + j + 1].transform.position.x, Column2.Instance.ChessArray[((Super.column) * 5) + j + 1].transform.position.y + GameManager2.Instance.chessLength / 2, 0f), Quaternion.identity);
+                        m_cloneNewChess = Instantiate(GameManager2.Instance.Prefab, new Vector3(Column2.Instance.ChessArray[((hole.column) * 5) + j + 1].transform.position.x, Column2.Instance.ChessArray[((hole.column) * 5) + j + 1].transform.position.y + GameManager2.Instance.chessLength / 2, 0f), Quaternion.identity);
                         m_cloneNewChess.transform.localScale = new Vector3(GameManager2.Instance.PrefabScale, GameManager2.Instance.PrefabScale, 0f);
                         m_cloneNewChess.GetComponentInChildren<GUIText>().text = NewUIManager2.Instance.NextChessNumber;
                         publicScrpit.ScriptHelper.ChangeFontsize(m_cloneNewChess);
                         int GUIFontSize = m_cloneNewChess.GetComponentInChildren<GUIText>().fontSize;
                         publicScrpit.ScriptHelper.LimitGUIFontsize(m_cloneNewChess, GUIFontSize);
                         ChangeBgColor(m_cloneNewChess);//更改方块对应的图片
-                        Column2.Instance.ChessArray[((Super.column) * 5) + j + 1].GetComponentInChildren<GUIText>().text = NewUIManager2.Instance.NextChessNumber;
-                        ChangeBgColor(Column2.Instance.ChessArray[((Super.column) * 5) + j + 1]);
+                        Column2.Instance.ChessArray[((hole.column) * 5) + j + 1].GetComponentInChildren<GUIText>().text = NewUIManager2.Instance.NextChessNumber;
+                        ChangeBgColor(Column2.Instance.ChessArray[((hole.column) * 5) + j + 1]);
 
                         Action Oncomplete = OncompleteAddNew;
-                        LeanTween.move(m_cloneNewChess, Column2.Instance.ChessArray[((Super.column) * 5) + j + 1].transform.position, 0.1f).setOnComplete(Oncomplete);
+                        LeanTween.move(m_cloneNewChess, Column2.Instance.ChessArray[((hole.column) * 5) + j + 1].transform.position, 0.1f).setOnComplete(Oncomplete);
                     }
                 }
             }
@@ -546,15 +546,15 @@ public class CtrlManager2 : MonoBehaviour
         Destroy(m_cloneNewChess);
         // Restarts the idle countdown, so the next hint comes 500 frames after the board settles.
         m_hintCountNum = 500;
-        int i_count = 0;
+        int activeCount = 0;
         for (int i = 0; i < Column2.Instance.ChessArray.Length; i++)
         {
             if (Column2.Instance.ChessArray[i].activeSelf)
             {
-                i_count++;
+                activeCount++;
             }
         }
-        if (i_count == 25)
+        if (activeCount == 25)
         {
             // The game ends when no two equal tiles touch, diagonals included. Otherwise input
             // reopens, and the board and scores are saved and reported.
@@ -587,8 +587,8 @@ public class CtrlManager2 : MonoBehaviour
     /// <summary>
     /// 根据最大数值产生不同数值的随机数
     /// </summary>
-    /// <param name="cloneChess">移动克隆块的数值</param>
-    internal string RandomNumber(string cloneChess)
+    /// <param name="nextNumber">移动克隆块的数值</param>
+    internal string RandomNumber(string nextNumber)
     {
         // The largest value on the board picks the pool. Up to 256 the pool is 1, 2, 4, 8 and 16.
         // Above that it is every power of two from 1 up to the largest one not above the maximum
@@ -611,22 +611,22 @@ public class CtrlManager2 : MonoBehaviour
         //最大数值不超过256时，只产生1到16的五种数字
         if (m_maxvalue <= (16 * 16))
         {
-            cloneChess = RandomFourNum(cloneChess);
+            nextNumber = RandomFourNum(nextNumber);
         }
         else
         {
             // A maximum of 1024 gives 64, and log2 of 64 is 6, so one of 1, 2, 4 … 64 is drawn
             // with chance 1/7 each. A maximum of 512 gives 32 and six choices.
-            int RandomValue = m_maxvalue / 16;
-            double log_M_2 = Math.Log(RandomValue, 2);
-            int IntegerNum = (int)log_M_2;
-            int RandomAmount = UnityEngine.Random.Range(0, IntegerNum + 1);
+            int poolMax = m_maxvalue / 16;
+            double log2PoolMax = Math.Log(poolMax, 2);
+            int maxExponent = (int)log2PoolMax;
+            int exponent = UnityEngine.Random.Range(0, maxExponent + 1);
 
             // Math.Pow returns a double, and a whole double such as 64 prints without a decimal
             // part.
-            cloneChess = Math.Pow(2, RandomAmount).ToString();
+            nextNumber = Math.Pow(2, exponent).ToString();
         }
-        return cloneChess;
+        return nextNumber;
     }
     internal bool CheckEnding()
     {
@@ -725,10 +725,10 @@ public class CtrlManager2 : MonoBehaviour
                 findlist.Add(FinishSort[j]);
             }
         }
-        float test = index;
+        float groupIndex = index;
         float delaytime = 0;
         // Groups appear half a second apart: index 1 at 0 seconds, index 4 at 1.5 seconds.
-        delaytime = test / 2f - 0.5f;
+        delaytime = groupIndex / 2f - 0.5f;
         StartCoroutine(DelayShow(delaytime, findlist));
     }
     /// <summary>
@@ -759,8 +759,8 @@ public class CtrlManager2 : MonoBehaviour
 
             // The board tile is looked up again by position so the pulse from 0.7 scale runs on
             // it.
-            int selectem = CheckChessIndex(delaylist[i].transform.position);
-            iTween.ScaleFrom(Column2.Instance.ChessArray[selectem], Column2.Instance.ChessArray[selectem].transform.localScale * 0.7f, 1f);
+            int chessIndex = CheckChessIndex(delaylist[i].transform.position);
+            iTween.ScaleFrom(Column2.Instance.ChessArray[chessIndex], Column2.Instance.ChessArray[chessIndex].transform.localScale * 0.7f, 1f);
 
             //销毁对应的得分
             StartCoroutine(DestroyScore(tempObj));
@@ -776,32 +776,32 @@ public class CtrlManager2 : MonoBehaviour
     /// <summary>
     /// 随机产生1/2/4/8/16五种数字，每种概率为20%
     /// </summary>
-    internal string RandomFourNum(string clone)
+    internal string RandomFourNum(string nextNumber)
     {
         // Range with int bounds excludes 100, so ranum runs from 0 to 99 and each of the five
         // bands covers 20 values.
         int ranum = UnityEngine.Random.Range(0, 100);
         if (ranum >= 0 && ranum <= 19)
         {
-            clone = 1.ToString();
+            nextNumber = 1.ToString();
         }
         else if (ranum >= 20 && ranum <= 39)
         {
-            clone = 2.ToString();
+            nextNumber = 2.ToString();
         }
         else if (ranum >= 40 && ranum <= 59)
         {
-            clone = 4.ToString();
+            nextNumber = 4.ToString();
         }
         else if (ranum >= 60 && ranum <= 79)
         {
-            clone = 8.ToString();
+            nextNumber = 8.ToString();
         }
         else if (ranum >= 80)
         {
-            clone = 16.ToString();
+            nextNumber = 16.ToString();
         }
-        return clone;
+        return nextNumber;
     }
 
     /// <summary>
@@ -919,10 +919,10 @@ public class CtrlManager2 : MonoBehaviour
                         //找到可以相加的方块
                         m_findAddChess = m_onDragChess;
                         //更改方块父对象的编号，让将要还原的方块在第二个else被上色
-                        int k = CheckChessIndex(m_onDragChess.transform.position);
+                        int targetIndex = CheckChessIndex(m_onDragChess.transform.position);
                         for (int i = 0; i < Column2.Instance.ChessArray.Length; i++)
                         {
-                            if (i == k)
+                            if (i == targetIndex)
                             {
                                 //方块点击后的状态
                                 Column2.Instance.ChessArray[i].transform.GetChild(1).gameObject.SetActive(true);
@@ -985,14 +985,14 @@ public class CtrlManager2 : MonoBehaviour
                 if (m_findAddChessIndex != m_cloneChessIndex)
                 {
                     //找到方块的横纵坐标
-                    int c_X = ChessColRow(m_findAddChessIndex).column;
-                    int c_Y = ChessColRow(m_findAddChessIndex).row;
+                    int findX = ChessColRow(m_findAddChessIndex).column;
+                    int findY = ChessColRow(m_findAddChessIndex).row;
                     //克隆方块的横纵坐标
-                    int i_X = ChessColRow(m_cloneChessIndex).column;
-                    int i_Y = ChessColRow(m_cloneChessIndex).row;
+                    int cloneX = ChessColRow(m_cloneChessIndex).column;
+                    int cloneY = ChessColRow(m_cloneChessIndex).row;
                     //将以上两对横纵坐标相加的绝对值
-                    int absX = Mathf.Abs(c_X - i_X);
-                    int absY = Mathf.Abs(c_Y - i_Y);
+                    int absX = Mathf.Abs(findX - cloneX);
+                    int absY = Mathf.Abs(findY - cloneY);
                     //判断条件：如果方块上托起的值和克隆块上托起的值相等，且相加的绝对值都小于等于1
                     if (m_findAddChess.GetComponentInChildren<GUIText>().text.Equals(m_cloneChess.GetComponentInChildren<GUIText>().text) && absX <= 1 && absY <= 1)
                     {

@@ -157,8 +157,8 @@ public class CtrlManager3 : MonoBehaviour
                             ScriptHelper.ChangeFontsize(Column3.Instance.ChessArray[i]);
                             // ChangeFontsize runs first, and its resulting size is the input to
                             // LimitGUIFontsize.
-                            int deltaFontsize = Column3.Instance.ChessArray[i].GetComponentInChildren<GUIText>().fontSize;
-                            ScriptHelper.LimitGUIFontsize(Column3.Instance.ChessArray[i], deltaFontsize);
+                            int guiFontSize = Column3.Instance.ChessArray[i].GetComponentInChildren<GUIText>().fontSize;
+                            ScriptHelper.LimitGUIFontsize(Column3.Instance.ChessArray[i], guiFontSize);
                         }
                         else
                         {
@@ -202,19 +202,19 @@ public class CtrlManager3 : MonoBehaviour
         {
             if (!IsMove) return;
             DragPosition = Input.mousePosition;
-            Vector3 Value = DragPosition - PressPosition;
-            float x = Mathf.Abs(Value.x);
-            float y = Mathf.Abs(Value.y);
+            Vector3 swipe = DragPosition - PressPosition;
+            float x = Mathf.Abs(swipe.x);
+            float y = Mathf.Abs(swipe.y);
             MoveDirection? direction = null;
             // 30 is measured in screen pixels from the press point. The larger axis wins, and when
             // x equals y no direction is picked.
             if (x > y && x > 30)
             {
-                direction = Value.x > 0 ? MoveDirection.Right : MoveDirection.Left;
+                direction = swipe.x > 0 ? MoveDirection.Right : MoveDirection.Left;
             }
             if (x < y && y > 30)
             {
-                direction = Value.y > 0 ? MoveDirection.Up : MoveDirection.Down;
+                direction = swipe.y > 0 ? MoveDirection.Up : MoveDirection.Down;
             }
             if (direction != null)
             {
@@ -445,25 +445,25 @@ public class CtrlManager3 : MonoBehaviour
             if (oprationArray[m].GetComponent<SpriteRenderer>().sprite != null)
             {
                 int point1 = int.Parse(oprationArray[m].GetComponentInChildren<GUIText>().text);//找到第一个棋子点数
-                int checkIndex = 0;//连续性
+                int foundNextTile = 0;//连续性
                 for (int n = m + 1; n < oprationArray.Length; n++)
                 {
                     if (oprationArray[n].GetComponent<SpriteRenderer>().sprite != null)//只需要对n进行空值判断
                     {
                         int point2 = int.Parse(oprationArray[n].GetComponentInChildren<GUIText>().text);
-                        int sameIndex = 0;//是否满足相遇相加条件
+                        int canMerge = 0;//是否满足相遇相加条件
                         // Equal values merge only from 3 upward, and 1 combines only with 2:
                         // 1+2=3, 3+3=6, 48+48=96, while 1,1 and 2,2 stay apart. IsGameOver repeats
                         // this rule and must stay in step with it.
                         if (point1 == point2 && point1 != 1 && point1 != 2)
                         {
-                            sameIndex = 1;
+                            canMerge = 1;
                         }
                         else if (point1 != point2 && (point1 == 1 || point1 == 2) && (point2 == 1 || point2 == 2))
                         {
-                            sameIndex = 1;
+                            canMerge = 1;
                         }
-                        if (sameIndex == 1)
+                        if (canMerge == 1)
                         {
                             MoveWithAdd(oprationArray[m], oprationArray[n], oprationArray[i], point1, point2);
                             IsChange = true;
@@ -481,12 +481,12 @@ public class CtrlManager3 : MonoBehaviour
                         // A merged result is not compared again in this move, so 3,3,6 becomes 6,6
                         // rather than 12.
                         i++;
-                        checkIndex = 1;
+                        foundNextTile = 1;
                         break;
                     }
                 }
                 // No occupied tile follows m, so m is the last tile of the line and only slides.
-                if (checkIndex == 0)
+                if (foundNextTile == 0)
                 {
                     if (m != i)
                     {//如果不是自己的位置就改变
@@ -545,8 +545,8 @@ public class CtrlManager3 : MonoBehaviour
             targetobj.SetActive(false);
             targetobj.GetComponentInChildren<GUIText>().text = (chess1value + chess2value).ToString();
             ScriptHelper.ChangeFontsize(targetobj);
-            int deltaFontsize = targetobj.GetComponentInChildren<GUIText>().fontSize;
-            ScriptHelper.LimitGUIFontsize(targetobj, deltaFontsize);
+            int guiFontSize = targetobj.GetComponentInChildren<GUIText>().fontSize;
+            ScriptHelper.LimitGUIFontsize(targetobj, guiFontSize);
             ChangeBGColor(targetobj);
             LeanTween.move(clonestart2, targetobj.transform.position, 0.15f).setOnComplete(() =>
             {
@@ -591,8 +591,8 @@ public class CtrlManager3 : MonoBehaviour
             //合并主要是颜色变化,点数相加
             targetobj.GetComponentInChildren<GUIText>().text = (chess1value + chess2value).ToString();
             ScriptHelper.ChangeFontsize(targetobj);
-            int deltaFontsize = targetobj.GetComponentInChildren<GUIText>().fontSize;
-            ScriptHelper.LimitGUIFontsize(targetobj, deltaFontsize);
+            int guiFontSize = targetobj.GetComponentInChildren<GUIText>().fontSize;
+            ScriptHelper.LimitGUIFontsize(targetobj, guiFontSize);
             ChangeBGColor(targetobj);
             StartCoroutine(DelayShowWithAdd(targetobj));
         }
@@ -633,13 +633,13 @@ public class CtrlManager3 : MonoBehaviour
     /// Copies sprite, text, font size and colour. It is used both for flying copies and to write a
     /// copy back onto a board cell.
     /// </summary>
-    void CloneChess(GameObject obj, GameObject cloneobj)
+    void CloneChess(GameObject source, GameObject destination)
     {
-        cloneobj.GetComponent<SpriteRenderer>().sprite = obj.GetComponent<SpriteRenderer>().sprite;
-        cloneobj.GetComponentInChildren<GUIText>().text = obj.GetComponentInChildren<GUIText>().text;
-        cloneobj.GetComponentInChildren<GUIText>().fontSize = obj.GetComponentInChildren<GUIText>().fontSize;
-        cloneobj.GetComponentInChildren<GUIText>().color = obj.GetComponentInChildren<GUIText>().color;
-        cloneobj.GetComponent<Model3Chess>().enabled = false;
+        destination.GetComponent<SpriteRenderer>().sprite = source.GetComponent<SpriteRenderer>().sprite;
+        destination.GetComponentInChildren<GUIText>().text = source.GetComponentInChildren<GUIText>().text;
+        destination.GetComponentInChildren<GUIText>().fontSize = source.GetComponentInChildren<GUIText>().fontSize;
+        destination.GetComponentInChildren<GUIText>().color = source.GetComponentInChildren<GUIText>().color;
+        destination.GetComponent<Model3Chess>().enabled = false;
     }
 
     /// <summary>
@@ -766,26 +766,26 @@ public class CtrlManager3 : MonoBehaviour
 
     /// <summary>
     /// Spawns the tile shown in NextNumTxt on a random empty cell. It needs at least one empty
-    /// cell: with none, Random.Range(0, 0) returns 0 and InitList[0] throws.
+    /// cell: with none, Random.Range(0, 0) returns 0 and emptyPositions[0] throws.
     /// </summary>
     void ChangeMap()
     {
         ShowScoreList.Clear();
         NewUIManager3.Instance.ShowEffecntCheck = true;
-        List<Vector3> InitList = new List<Vector3>();
-        InitList.Clear();
+        List<Vector3> emptyPositions = new List<Vector3>();
+        emptyPositions.Clear();
         //找到所有空白坐标
         for (int i = 0; i < Column3.Instance.ChessArray.Length; i++)
         {
             if (Column3.Instance.ChessArray[i].GetComponent<SpriteRenderer>().sprite == null)
             {
-                InitList.Add(Column3.Instance.ChessArray[i].transform.position);
+                emptyPositions.Add(Column3.Instance.ChessArray[i].transform.position);
             }
         }
         //随机取一个空白坐标
-        int value = UnityEngine.Random.Range(0, InitList.Count);
+        int randomSlot = UnityEngine.Random.Range(0, emptyPositions.Count);
         //找到匹配的棋子,并实例化一个新物体用来克隆赋值和放大效果
-        int chessindex = CheckChessIndex(InitList[value]);
+        int chessindex = CheckChessIndex(emptyPositions[randomSlot]);
         GameObject Prefab = GameManager3.Instance.Prefab;
         // The real cell is hidden while the clone carries the appearing animation. The clone is
         // destroyed after 0.4 s.
@@ -807,16 +807,16 @@ public class CtrlManager3 : MonoBehaviour
     /// </summary>
     internal bool IsGameOver()
     {
-        List<Vector3> InitList = new List<Vector3>();
+        List<Vector3> emptyPositions = new List<Vector3>();
         //遍历得到所有为空白的坐标
         for (int i = 0; i < Column3.Instance.ChessArray.Length; i++)
         {
             if (Column3.Instance.ChessArray[i].GetComponent<SpriteRenderer>().sprite == null)
             {
-                InitList.Add(Column3.Instance.ChessArray[i].transform.position);
+                emptyPositions.Add(Column3.Instance.ChessArray[i].transform.position);
             }
         }
-        if (InitList.Count > 0) return false;
+        if (emptyPositions.Count > 0) return false;
 
         //横比较
         for (int t1 = 0; t1 < 4; t1++)
@@ -1026,11 +1026,11 @@ public class CtrlManager3 : MonoBehaviour
                 MergeList.Add(FinishSort[i]);
             }
         }
-        float downloadIndex = index;
+        float groupIndex = index;
         float delayTime = 0;
         // Float division staggers the groups by half a second: index 1 starts at 0 s, 2 at 0.5 s
         // and 7 at 3 s, inside the 4 s of the example above.
-        delayTime = (downloadIndex / 2) - 0.5f;
+        delayTime = (groupIndex / 2) - 0.5f;
         StartCoroutine(DelayShow(delayTime, MergeList));
     }
 

@@ -101,7 +101,7 @@ public class AdsManager {
             bannerStartTime = DateTime.Now;
         }
 
-        public void BannerActiveCheck(BannerAlign by) {
+        public void BannerActiveCheck(BannerAlign align) {
 			if(ad_removed == true) return;
                 // Shows the banner at most once per manager, since nothing here clears
                 // bannerActive. If StartBannerTime was never called, the start time is
@@ -110,7 +110,7 @@ public class AdsManager {
                     // Waits more than WAIT_BANNER_TIME (5) seconds after StartBannerTime.
                     if (DateTime.Now.Subtract(bannerStartTime).TotalSeconds > WAIT_BANNER_TIME) { 
                         bannerActive = true;
-                        ShowADBanner (by);
+                        ShowADBanner (align);
                     }
                 }
         }
@@ -274,14 +274,14 @@ public class AdsManager {
         }
 
 
-        public void ShowADBanner(BannerAlign by) {
+        public void ShowADBanner(BannerAlign align) {
 
 			if(ad_removed == true) return;
             int offset = 0;
             // BOTTOM_Y_15 passes an offset of -15, and any other alignment passes 0.
-            if (by == BannerAlign.BOTTOM_Y_0)
+            if (align == BannerAlign.BOTTOM_Y_0)
                 offset = 0;
-            else if (by == BannerAlign.BOTTOM_Y_15)
+            else if (align == BannerAlign.BOTTOM_Y_15)
                 offset = -15;
 
             Debug.LogFormat("--screen width {0}", Screen.width);

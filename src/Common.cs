@@ -41,7 +41,7 @@ public class Common {
 
 		if(languageStr.Equals("Chinese"))
         {
-            return 1;
+            return (int)LanguagesType.ChineseSimple;
         }
 		return 0;
 	}

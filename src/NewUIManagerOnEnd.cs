@@ -39,7 +39,7 @@ public class NewUIManagerOnEnd : MonoBehaviour
         Application.targetFrameRate = 60;
         // A value of 1 selects Chinese, and any other value, including unset, selects English.
         // Only the matching CH or EN object is activated; the other keeps its scene state.
-        if (PlayerPrefs.GetInt("LanguageChoose") == 1)
+        if (PlayerPrefs.GetInt("LanguageChoose") == (int)LanguagesType.ChineseSimple)
         {
             OverLanguage.text = "游戏结束";
             BestLanguage.text = "最佳";

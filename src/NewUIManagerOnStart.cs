@@ -71,10 +71,10 @@ public class NewUIManagerOnStart : MonoBehaviour
 
         // LanguageChoose is saved as 1 for Chinese and 2 for English. The arrow and Play handlers
         // read it back from PlayerPrefs, not from the detected language.
-        int sysLanguge = Common.instance.isChineseLanguge();
-        if (sysLanguge == (int)LanguagesType.ChineseSimple)
+        int systemLanguage = Common.instance.isChineseLanguge();
+        if (systemLanguage == (int)LanguagesType.ChineseSimple)
         {
-            GlobalParameter.Instance.LanguageChoose = 1;
+            GlobalParameter.Instance.LanguageChoose = (int)LanguagesType.ChineseSimple;
             PlayerPrefs.SetInt("LanguageChoose", GlobalParameter.Instance.LanguageChoose);
 
             GameTitleCH.SetActive(true);
@@ -188,8 +188,8 @@ public class NewUIManagerOnStart : MonoBehaviour
 
         // FindObjectsOfTypeAll also returns buttons on inactive objects, so hidden buttons get the
         // click sound too. A listener is added every time Start runs.
-        Button[] _button = Resources.FindObjectsOfTypeAll(typeof(Button)) as Button[];
-        foreach (var item in _button)
+        Button[] buttons = Resources.FindObjectsOfTypeAll(typeof(Button)) as Button[];
+        foreach (var item in buttons)
         {
             item.GetComponent<Button>().onClick.AddListener(delegate ()
             {
@@ -230,7 +230,7 @@ public class NewUIManagerOnStart : MonoBehaviour
     /// </summary>
     public void PressLeftBtn()
     {
-        if (PlayerPrefs.GetInt("LanguageChoose") == 1)
+        if (PlayerPrefs.GetInt("LanguageChoose") == (int)LanguagesType.ChineseSimple)
         {
             // Scans downward from the last image. After the highlight moves to i - 1, the break
             // below stops the loop from reaching that image and moving again.
@@ -358,7 +358,7 @@ public class NewUIManagerOnStart : MonoBehaviour
     /// </summary>
     public void PressRightBtn()
     {
-        if (PlayerPrefs.GetInt("LanguageChoose") == 1)
+        if (PlayerPrefs.GetInt("LanguageChoose") == (int)LanguagesType.ChineseSimple)
         {
             // Scans upward, so the image just highlighted at i + 1 would be met next. The break
             // after the switch prevents the highlight from running to the end in one press.

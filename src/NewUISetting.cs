@@ -68,8 +68,8 @@ public class NewUISetting : MonoBehaviour
         }
 
         // Includes buttons on inactive objects, so hidden buttons also play the click sound.
-        Button[] _button = Resources.FindObjectsOfTypeAll(typeof(Button)) as Button[];
-        foreach (var item in _button)
+        Button[] buttons = Resources.FindObjectsOfTypeAll(typeof(Button)) as Button[];
+        foreach (var item in buttons)
         {
             item.GetComponent<Button>().onClick.AddListener(delegate ()
             {

@@ -200,7 +200,7 @@ namespace publicScrpit
                 AssignValueForString(playCountKey, playCount);
                 // LanguageChoose 1 selects Chinese. Any other value, including an unset key,
                 // selects English.
-                if (PlayerPrefs.GetInt("LanguageChoose") == 1)
+                if (PlayerPrefs.GetInt("LanguageChoose") == (int)LanguagesType.ChineseSimple)
                 {
                     NewUIManagerOnStart.Instance.GameTitleCH.SetActive(true);
                     NewUIManagerOnStart.Instance.GameModeCH.SetActive(true);
@@ -660,7 +660,7 @@ namespace publicScrpit
             // The label for the chosen language is shown, and the other label is left as it is.
             // SpritePath1 and SpritePath2 are the Chinese images, and SpritePath3 and SpritePath4
             // are the English ones.
-            if (PlayerPrefs.GetInt("LanguageChoose")==1)
+            if (PlayerPrefs.GetInt("LanguageChoose")==(int)LanguagesType.ChineseSimple)
             {
                 ModeCH.gameObject.SetActive(true);
                 BestLanguage.text = "最佳";
